@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty behaviour.
+/// </summary>
+public class PausePanel : MonoBehaviour {
+    void Start()
+    {
+   
+    }
+    void Update()
+    {
+       
+    }
+}
