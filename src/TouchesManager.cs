@@ -1,0 +1,5 @@
+/// <summary>
+/// Manager slot for touch handling; touches are read through Inputs.
+/// </summary>
+public class TouchesManager : Manager {
+}
