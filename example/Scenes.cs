@@ -478,6 +478,7 @@ public static class Scenes
 		buy.itemAnchor = UI(buy.transform, "ItemAnchor", 300f, 300f).GetComponent<RectTransform>();
 		buy.sharedWidgets = sharedWidgets;
 		shop.buyItemPopup = buy;
+		buy.gameObject.SetActive(false);
 		shop.outOfDiamondsPopup = DiamondsPopup(canvas, "OutOfDiamondsPopup");
 		buy.outOfDiamondsPopup = shop.outOfDiamondsPopup.gameObject;
 

@@ -69,9 +69,9 @@ public class GameFinishedScreen_WellDone : GameFinishedScreen {
         targetTime = GameManager.GetLevelTimeRecord(LevelManager.self.loadedLevel);
 
         newRecordTime.SetActive(false);
-        // Equal times also count as a record, so matching the best time shows the badge and
-        // rewrites the same value.
-        if (time <= targetTime)
+        // A stored 0 means no record yet. Equal times also count as a record, so matching the
+        // best time shows the badge and rewrites the same value.
+        if (targetTime <= 0f || time <= targetTime)
         {
             newRecordTime.SetActive(true);
 			GameManager.SetLevelTimeRecord (LevelManager.self.loadedLevel, time);
@@ -277,7 +277,7 @@ public class GameFinishedScreen_WellDone : GameFinishedScreen {
 
         // free ad before animation
         yield return null;
-        if ( AdsManager.findSelf.ShowInterstitial(OnAdClosed, "YOUR_INTERSTITIAL_PLACEMENT_ID") )
+        if ( AdsManager.findSelf.ShowInterstitial(OnAdClosed, AdsManager.INTERSITIAL_LOCATION_WELLDONE) )
         {
             yield return StartCoroutine(WaitForAdClose());
             popupsShown++;

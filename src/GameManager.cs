@@ -102,9 +102,8 @@ public class GameManager : PersistentManager<GameManager>
 			// replaying a level pays only the difference.
 			num2 = Mathf.FloorToInt(LevelManager.findSelf.diamondsForStars[levelStarsRecord - 1] * num);
 		}
-		// Indexing with currentStarsCount - 1 assumes at least one star. Zero stars would read
-		// index -1 and throw.
-		int num3 = Mathf.FloorToInt(LevelManager.findSelf.diamondsForStars[currentStarsCount - 1] * num);
+		// Zero stars pay nothing.
+		int num3 = currentStarsCount > 0 ? Mathf.FloorToInt(LevelManager.findSelf.diamondsForStars[currentStarsCount - 1] * num) : 0;
 		int num4 = 0;
 		// A better result pays only the gain over the old record. An equal or worse result pays a
 		// third of its own prize, rounded down. For example, an old prize of 10 and a new one of

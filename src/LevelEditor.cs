@@ -95,6 +95,8 @@ public class LevelEditor : PersistentManager<LevelEditor> {
 		instance.canDrag = false;
 		instance.transform.position = entry.position;
 		instance.transform.rotation = Quaternion.Euler (entry.rotation);
+		// Placed at once at full size, so the flips below are not undone by the pop-in.
+		instance.GetComponent<AnimationScale> ().SkipAnimation ();
 		instance.gameObject.AddComponent<LevelEditorDragableObject> ().SetFlips (entry.flipX, entry.flipY);
 
 		SubstanceType substanceType = SubstanceManager.suffixToSubstance [ObjectsNameParser.GetObjectSubstance (entry.name)];

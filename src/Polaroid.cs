@@ -42,12 +42,11 @@ public class Polaroid : MonoBehaviour
 			int startX = 0;
 			int startY = 0;
 			
-			// BottomRight uses offset.x from the left edge and places Y from the top edge of the
-			// texture, since texture rows start at the bottom.
+			// BottomRight is offset from the right and bottom edges; texture rows start at the bottom.
 			if (w.position == WatermarkLocation.BottomRight)
 			{
-				startX = (int)w.offset.x;
-				startY = (dstTexture.height - watermarkTexture.height) - (int)w.offset.y;
+				startX = (dstTexture.width - watermarkTexture.width) - (int)w.offset.x;
+				startY = (int)w.offset.y;
 			}
 			
 			if (w.position == WatermarkLocation.TopRight)

@@ -10,11 +10,17 @@ public class ProgressBar : MonoBehaviour
     public float valueChangeTime = .15f;
 
     /// <summary>
-    /// Returns immediately, so a non-instant SetValue leaves the filler size unchanged.
+    /// Moves the filler size to the target over valueChangeTime.
     /// </summary>
     IEnumerator ChangeValue(Vector2 target)
     {
-        yield break;
+        Vector2 start = filler.sizeDelta;
+        for (float t = 0f; t < valueChangeTime; t += Time.deltaTime)
+        {
+            filler.sizeDelta = Vector2.Lerp(start, target, t / valueChangeTime);
+            yield return null;
+        }
+        filler.sizeDelta = target;
     }
 
     /// <summary>

@@ -1,9 +1,9 @@
 // Stand-in for Google Play Games for Unity (PlayGamesPlatform, PlayGamesClientConfiguration): a
-// plain sign-in stand-in. Its local player is the engine stand-in's Social.localUser (what
-// Activate() routes Social to in the real plug-in), which signs in locally; achievements reported
-// through ReportProgress and the opened UIs are recorded for the host. Nothing goes to Google.
+// plain sign-in stand-in over the engine stand-in's UnityEngine.Social (which signs a local player
+// in at once). As with the real plug-in, Social and PlayGamesPlatform.Instance agree: the local
+// user is Social.localUser, and achievements reported here and the leaderboard UI land in Social's
+// records (Social.reportedProgress, Social.leaderboardUIShown). Nothing goes to Google.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using GooglePlayGames.BasicApi;
@@ -15,11 +15,6 @@ namespace GooglePlayGames
         static PlayGamesPlatform instance;
 
         public static bool DebugLogEnabled;
-
-        /// <summary>Stand-in only (host-side record): achievement id to the progress reported.</summary>
-        public static readonly Dictionary<string, double> achievements = new Dictionary<string, double>();
-        /// <summary>Stand-in only (host-side record): how often each UI was opened.</summary>
-        public static int leaderboardUIShown, achievementsUIShown;
 
         PlayGamesClientConfiguration configuration;
 
@@ -41,23 +36,16 @@ namespace GooglePlayGames
 
         public ILocalUser localUser { get { return Social.localUser; } }
 
+        /// <summary>Records the progress in Social.reportedProgress; calls back true if signed in.</summary>
         public void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
-            achievements[achievementID] = progress;
-            if (DebugLogEnabled) Debug.Log("PlayGamesPlatform (stand-in): achievement " + achievementID + " progress " + progress);
-            if (callback != null) callback(true);
+            Social.ReportProgress(achievementID, progress, callback);
         }
 
+        /// <summary>Counted in Social.leaderboardUIShown.</summary>
         public void ShowLeaderboardUI()
         {
-            leaderboardUIShown++;
-            Debug.Log("PlayGamesPlatform (stand-in): leaderboard UI opened");
-        }
-
-        public void ShowAchievementsUI()
-        {
-            achievementsUIShown++;
-            Debug.Log("PlayGamesPlatform (stand-in): achievements UI opened");
+            Social.ShowLeaderboardUI();
         }
     }
 }
