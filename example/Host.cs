@@ -59,6 +59,17 @@ public static class Host
 	}
 
 	/// <summary>
+	/// Presses on a placed piece at a screen point: Unity sends OnMouseDown to the collider under
+	/// the pointer, and the piece is picked up again.
+	/// </summary>
+	public static void PressOn(DragableObject piece, Vector2 screenPoint)
+	{
+		Input.PressMouse(screenPoint);
+		piece.SendMessage("OnMouseDown");
+		Frames(1);
+	}
+
+	/// <summary>
 	/// Moves the held pointer to a screen point; the held piece follows it.
 	/// </summary>
 	public static void MovePointer(Vector2 screenPoint)

@@ -122,6 +122,7 @@ public static class Scenes
 		worldProgress.filler = Img(worldProgress.transform, "Filler", 0f, 40f).rectTransform;
 		UIButtonSpawner spawner = UI(home.transform, "BlockSpawnerButton", 150f, 150f).AddComponent<UIButtonSpawner>();
 		spawner.objectToSpawn = Resources.Load<GameObject>(Prefabs.PiecePath("Block_02_S_wood"));
+		spawner.gameObject.AddComponent<EventTrigger>().triggers.Add(Entry(EventTriggerType.BeginDrag, data => spawner.StartDragging()));
 		Clouds(home.transform);
 
 		MapsWindow mapsWindow = UI(sliding, "MapsWindow", 1080f, 1920f).AddComponent<MapsWindow>();

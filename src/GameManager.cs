@@ -604,8 +604,8 @@ public class GameManager : PersistentManager<GameManager>
 	public static void UnlockNoAds()
 	{
 		print("UnlockNoAds");
-		ShopManager.CloseAllPopups();
 		UnlockItem(PrefsPath.noAdsKey);
+		ShopManager.CloseAllPopups();
 		PersistentManager<ShopManager>.findSelf.removeAllAdsPopup.gameObject.SetActive(false);
 		if (IsMainMenuLoaded())
 		{

@@ -10,7 +10,7 @@ public class LevelEditorUIHandle : MonoBehaviour
         // Each drag from the palette spawns a fresh copy of the template, so the template object
         // itself is never moved.
         DragableObject instance = Instantiate(objectToInstantiate);
-        instance.transform.position = Camera.main.ScreenToWorldPoint(data.currentInputModule.input.mousePosition);
+        instance.transform.position = (Vector2)Camera.main.ScreenToWorldPoint(data.currentInputModule.input.mousePosition);
         // The drag starts with a zero offset, so the new object is held at the pointer position
         // set above.
         instance.BeginDrag(Vector3.zero);

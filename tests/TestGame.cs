@@ -21,6 +21,7 @@ public static class TestGame
 		// A new process would start with the launch counter not yet raised.
 		typeof(GameManager).GetField("increasedLaunchCounter", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		GameManager.currentLevelTries = 1;
+		MainMenu.returnToMap = false;
 		Scenes.Register();
 	}
 

@@ -89,8 +89,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         }
         public static void SetString(string key, string value) { Forget(key); Data.strings[key] = value ?? ""; }
 
-        public static void DeleteKey(string key) { Forget(key); }
-
         /// <summary>Removes every key and the file.</summary>
         public static void DeleteAll()
         {

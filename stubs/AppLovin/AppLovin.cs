@@ -14,7 +14,6 @@ public static class AppLovin
     public static readonly List<string> events = new List<string>();
 
     static string listenerName;
-    static bool interstitialLoaded, rewardedLoaded;
 
     public static void SetSdkKey(string sdkKey) { }
 
@@ -24,15 +23,15 @@ public static class AppLovin
 
     public static void PreloadInterstitial()
     {
-        StandInCallbacks.Later(() => { interstitialLoaded = true; Send("LOADEDINTER"); });
+        StandInCallbacks.Later(() => { StandInCallbacks.Set("applovin:interstitial", true); Send("LOADEDINTER"); });
     }
 
-    public static bool HasPreloadedInterstitial() { return interstitialLoaded; }
+    public static bool HasPreloadedInterstitial() { return StandInCallbacks.Has("applovin:interstitial"); }
 
     public static void ShowInterstitial()
     {
-        if (!interstitialLoaded) { Debug.LogWarning("AppLovin (stand-in): no interstitial preloaded"); return; }
-        interstitialLoaded = false;
+        if (!HasPreloadedInterstitial()) { Debug.LogWarning("AppLovin (stand-in): no interstitial preloaded"); return; }
+        StandInCallbacks.Set("applovin:interstitial", false);
         shown.Add("interstitial");
         Debug.Log("AppLovin (stand-in): interstitial shown");
         StandInCallbacks.Later(() => Send("HIDDENINTER"));
@@ -40,13 +39,13 @@ public static class AppLovin
 
     public static void LoadRewardedInterstitial()
     {
-        StandInCallbacks.Later(() => { rewardedLoaded = true; Send("LOADEDREWARDED"); });
+        StandInCallbacks.Later(() => { StandInCallbacks.Set("applovin:rewarded", true); Send("LOADEDREWARDED"); });
     }
 
     public static void ShowRewardedInterstitial()
     {
-        if (!rewardedLoaded) { Debug.LogWarning("AppLovin (stand-in): no rewarded video loaded"); return; }
-        rewardedLoaded = false;
+        if (!StandInCallbacks.Has("applovin:rewarded")) { Debug.LogWarning("AppLovin (stand-in): no rewarded video loaded"); return; }
+        StandInCallbacks.Set("applovin:rewarded", false);
         shown.Add("rewarded");
         Debug.Log("AppLovin (stand-in): rewarded video shown");
         StandInCallbacks.Later(() => { Send("REWARDAPPROVED"); Send("HIDDENREWARDED"); });

@@ -1,7 +1,8 @@
 // Stand-in for the Chartboost SDK (ChartboostSDK.Chartboost, CBLocation, CBImpressionError): a
 // plain ads stand-in. A cache request loads at once; a show plays to the end and reports it
 // closed (rewarded: completed, then dismissed). Like the SDK, it answers through its static events
-// on a later frame. No ad is fetched or shown.
+// on a later frame; a shown ad is no longer cached; Engine.Reset forgets what was cached.
+// No ad is fetched or shown.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -50,8 +51,6 @@ namespace ChartboostSDK
         public static readonly List<string> shown = new List<string>();
 
         static bool autoCache = true;
-        static readonly HashSet<CBLocation> interstitials = new HashSet<CBLocation>();
-        static readonly HashSet<CBLocation> videos = new HashSet<CBLocation>();
 
         public static void setAutoCacheAds(bool autoCacheAds) { autoCache = autoCacheAds; }
 
@@ -59,20 +58,21 @@ namespace ChartboostSDK
         {
             StandInCallbacks.Later(() =>
             {
-                interstitials.Add(location);
+                StandInCallbacks.Set("chartboost:interstitial:" + location, true);
                 if (didCacheInterstitial != null) didCacheInterstitial(location);
             });
         }
 
-        public static bool hasInterstitial(CBLocation location) { return interstitials.Contains(location); }
+        public static bool hasInterstitial(CBLocation location) { return StandInCallbacks.Has("chartboost:interstitial:" + location); }
 
         public static void showInterstitial(CBLocation location)
         {
-            if (!interstitials.Remove(location))
+            if (!hasInterstitial(location))
             {
                 StandInCallbacks.Later(() => { if (didFailToLoadInterstitial != null) didFailToLoadInterstitial(location, CBImpressionError.NoAdFound); });
                 return;
             }
+            StandInCallbacks.Set("chartboost:interstitial:" + location, false);
             shown.Add("interstitial:" + location);
             Debug.Log("Chartboost (stand-in): interstitial shown at " + location);
             StandInCallbacks.Later(() =>
@@ -86,20 +86,21 @@ namespace ChartboostSDK
         {
             StandInCallbacks.Later(() =>
             {
-                videos.Add(location);
+                StandInCallbacks.Set("chartboost:video:" + location, true);
                 if (didCacheRewardedVideo != null) didCacheRewardedVideo(location);
             });
         }
 
-        public static bool hasRewardedVideo(CBLocation location) { return videos.Contains(location); }
+        public static bool hasRewardedVideo(CBLocation location) { return StandInCallbacks.Has("chartboost:video:" + location); }
 
         public static void showRewardedVideo(CBLocation location)
         {
-            if (!videos.Remove(location))
+            if (!hasRewardedVideo(location))
             {
                 StandInCallbacks.Later(() => { if (didFailToLoadRewardedVideo != null) didFailToLoadRewardedVideo(location, CBImpressionError.NoAdFound); });
                 return;
             }
+            StandInCallbacks.Set("chartboost:video:" + location, false);
             shown.Add("rewarded:" + location);
             Debug.Log("Chartboost (stand-in): rewarded video shown at " + location);
             StandInCallbacks.Later(() =>

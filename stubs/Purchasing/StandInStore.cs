@@ -49,12 +49,6 @@ namespace UnityEngine.Purchasing
 
             public ProductCollection products { get { return collection; } }
 
-            public void InitiatePurchase(string productId)
-            {
-                var product = collection.WithID(productId);
-                InitiatePurchase(product ?? new Product(new ProductDefinition(productId, ProductType.Consumable), new ProductMetadata("", 0m, ""), false));
-            }
-
             public void InitiatePurchase(Product product)
             {
                 if (purchasePending)

@@ -1,6 +1,8 @@
 // Stand-in helper shared by the SDK stand-ins (Chartboost, AppLovin, the store): the real SDKs
 // answer a request on a later frame, so these stand-ins queue their callbacks here and a hidden
-// helper object runs them in its Update on the next frame. Not part of any vendor API.
+// helper object runs them in its Update on the next frame. What an SDK has cached or loaded is
+// kept on the same helper, so it goes with it when everything is destroyed (Engine.Reset).
+// Not part of any vendor API.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -14,19 +16,38 @@ internal static class StandInCallbacks
     {
         // The helper is created on demand and recreated after being destroyed (e.g. by
         // Engine.Reset); callbacks queued on a destroyed helper are dropped with it.
-        if (runner == null)
+        Runner.queue.Add(new KeyValuePair<int, Action>(Time.frameCount, action));
+    }
+
+    // SDK state (what is cached/loaded) lives on the helper too, so it goes when the world is
+    // destroyed (e.g. Engine.Reset between tests), like the queued callbacks.
+    public static bool Has(string flag) { return runner != null && runner.flags.Contains(flag); }
+
+    public static void Set(string flag, bool on)
+    {
+        if (on) Runner.flags.Add(flag);
+        else if (runner != null) runner.flags.Remove(flag);
+    }
+
+    static StandInCallbacksRunner Runner
+    {
+        get
         {
-            var go = new GameObject("[StandInCallbacks]");
-            UnityEngine.Object.DontDestroyOnLoad(go);
-            runner = go.AddComponent<StandInCallbacksRunner>();
+            if (runner == null)
+            {
+                var go = new GameObject("[StandInCallbacks]");
+                UnityEngine.Object.DontDestroyOnLoad(go);
+                runner = go.AddComponent<StandInCallbacksRunner>();
+            }
+            return runner;
         }
-        runner.queue.Add(new KeyValuePair<int, Action>(Time.frameCount, action));
     }
 }
 
 internal class StandInCallbacksRunner : MonoBehaviour
 {
     internal readonly List<KeyValuePair<int, Action>> queue = new List<KeyValuePair<int, Action>>();
+    internal readonly HashSet<string> flags = new HashSet<string>();
 
     public void Update()
     {

@@ -44,12 +44,6 @@ namespace Spine
             tracks[trackIndex] = entry;
             return entry;
         }
-
-        public TrackEntry GetCurrent(int trackIndex)
-        {
-            TrackEntry entry;
-            return tracks.TryGetValue(trackIndex, out entry) ? entry : null;
-        }
     }
 }
 
@@ -58,14 +52,11 @@ namespace Spine.Unity
     public class SkeletonAnimation : MonoBehaviour
     {
         public bool tintBlack;
-        public string AnimationName;
-        public bool loop;
 
         Skeleton skel;
         Spine.AnimationState animState;
 
         public Skeleton skeleton { get { return skel ?? (skel = new Skeleton()); } }
-        public Skeleton Skeleton { get { return skeleton; } }
         public Spine.AnimationState state { get { return animState ?? (animState = new Spine.AnimationState()); } }
         public Spine.AnimationState AnimationState { get { return state; } }
     }

@@ -15,7 +15,6 @@ namespace UnityEngine
 {
     public static class JsonUtility
     {
-        public static string ToJson(object obj) { return ToJson(obj, false); }
         public static string ToJson(object obj, bool prettyPrint)
         {
             if (obj == null) return "";
@@ -31,12 +30,6 @@ namespace UnityEngine
             JsonNode node = JsonNode.Parse(json);
             object target = Serializer.NewInstance(type);
             return Read(node, type, target, 0);
-        }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            if (string.IsNullOrWhiteSpace(json) || objectToOverwrite == null) return;
-            JsonNode node = JsonNode.Parse(json);
-            if (node is JsonObject o) Populate(o, objectToOverwrite, 0);
         }
 
         static bool IsNumber(Type t)

@@ -1,12 +1,7 @@
-// Stand-in for UnityEngine (engine core): MonoBehaviour, coroutines and yield instructions, plus the frame loop.
-// Engine is not a Unity name: it is the host-side loop that the Unity player would run.
-//   Engine.Frame(dt)            one frame: time, Start, FixedUpdate, Update, coroutines, LateUpdate, end-of-frame
-//                               coroutines, pending Destroy calls, scene loads, then the per-frame input flags are cleared.
-//   Engine.Run(seconds, dt)     frames until that much unscaled time has passed.
-//   Engine.Reset()              destroys everything (DontDestroyOnLoad objects too) and clears scenes, time, input,
-//                               the Resources table, PlayerPrefs and the service records; for tests.
-//   Engine.exceptions           exceptions thrown by messages and coroutines (logged and swallowed, as Unity does).
-// Messages (Awake, OnEnable, Start, Update, ...) are found by reflection on the game classes; MonoBehaviour declares none.
+// Stand-in for UnityEngine (engine core): MonoBehaviour, coroutines, yield instructions, and the frame loop.
+// Engine (not a Unity name) is the host-side loop: Engine.Frame(dt) steps one frame (time, Start, Update, coroutines,
+// pending Destroy calls, scene loads); Engine.Run(seconds, dt); Engine.Reset() clears all engine state, for tests;
+// Engine.exceptions holds what messages and coroutines threw (logged and swallowed, as Unity does).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,8 +14,6 @@ namespace UnityEngine
         internal bool m_Started;
         internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
 
-        public bool useGUILayout { get; set; }
-
         public static void print(object message) { Debug.Log(message); }
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -31,59 +24,10 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            return Coroutines.Start(this, routine, false);
-        }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            MethodInfo m = null;
-            for (Type t = GetType(); t != null && m == null; t = t.BaseType)
-                foreach (MethodInfo mi in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (mi.Name == methodName && mi.GetParameters().Length == (value == null ? 0 : 1)) { m = mi; break; }
-            if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-            IEnumerator e = (IEnumerator)m.Invoke(this, value == null ? null : new[] { value });
-            Coroutine c = StartCoroutine(e);
-            if (c != null) c.m_MethodName = methodName;
-            return c;
+            return Coroutines.Start(this, routine);
         }
         public void StopCoroutine(Coroutine routine) { if (routine != null && routine.m_Owner == this) Coroutines.Stop(routine); }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in m_Coroutines.ToArray()) if (c.m_Root == routine) Coroutines.Stop(c);
-        }
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine c in m_Coroutines.ToArray()) if (c.m_MethodName == methodName) Coroutines.Stop(c);
-        }
-        public void StopAllCoroutines() { Coroutines.StopAll(this, false); }
-
-        public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            if (gameObject == null || !gameObject.activeInHierarchy) return;
-            Coroutine c = Coroutines.Start(this, InvokeRoutine(methodName, time, repeatRate), true);
-            if (c != null) c.m_MethodName = methodName;
-        }
-        IEnumerator InvokeRoutine(string methodName, float time, float rate)
-        {
-            yield return new WaitForSeconds(time);
-            while (true)
-            {
-                if (!Messages.SendWithValue(this, methodName, null)) Debug.LogError("Trying to Invoke method: " + GetType().Name + "." + methodName + " couldn't be called.");
-                if (rate < 0) yield break;
-                yield return new WaitForSeconds(rate);
-            }
-        }
-        public void CancelInvoke()
-        {
-            foreach (Coroutine c in m_Coroutines.ToArray()) if (c.m_IsInvoke) Coroutines.Stop(c);
-        }
-        public void CancelInvoke(string methodName)
-        {
-            foreach (Coroutine c in m_Coroutines.ToArray()) if (c.m_IsInvoke && c.m_MethodName == methodName) Coroutines.Stop(c);
-        }
-        public bool IsInvoking() { foreach (Coroutine c in m_Coroutines) if (c.m_IsInvoke && !c.m_Done) return true; return false; }
-        public bool IsInvoking(string methodName) { foreach (Coroutine c in m_Coroutines) if (c.m_IsInvoke && !c.m_Done && c.m_MethodName == methodName) return true; return false; }
+        public void StopAllCoroutines() { Coroutines.StopAll(this); }
     }
 
     public class YieldInstruction { }
@@ -94,10 +38,7 @@ namespace UnityEngine
         internal IEnumerator m_Root;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal bool m_Done;
-        internal bool m_IsInvoke;
-        internal string m_MethodName;
-        // what it waits for
-        internal int m_Kind;            // 0 frame, 1 scaled time, 2 realtime, 3 end of frame, 4 coroutine, 5 custom, 6 async
+        internal int m_Kind;            // what it waits for: 0 frame, 1 scaled time, 4 coroutine, 6 async operation
         internal int m_ResumeFrame;
         internal float m_ResumeTime;
         internal object m_WaitOn;
@@ -109,51 +50,14 @@ namespace UnityEngine
         internal float m_Seconds;
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public virtual void Reset() { }
-    }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        float m_End = -1;
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (m_End < 0) m_End = Time.unscaledTime + waitTime;
-                if (Time.unscaledTime + 1e-5f >= m_End) { m_End = -1; return false; }
-                return true;
-            }
-        }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> m_P;
-        public WaitUntil(Func<bool> predicate) { m_P = predicate; }
-        public override bool keepWaiting { get { return !m_P(); } }
-    }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> m_P;
-        public WaitWhile(Func<bool> predicate) { m_P = predicate; }
-        public override bool keepWaiting { get { return m_P(); } }
-    }
 
     internal static class Coroutines
     {
         internal static readonly List<Coroutine> s_Active = new List<Coroutine>();
 
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, bool isInvoke)
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
-            Coroutine c = new Coroutine { m_Owner = owner, m_Root = routine, m_IsInvoke = isInvoke };
+            Coroutine c = new Coroutine { m_Owner = owner, m_Root = routine };
             c.m_Stack.Push(routine);
             owner.m_Coroutines.Add(c);
             s_Active.Add(c);
@@ -169,10 +73,9 @@ namespace UnityEngine
             c.m_Owner.m_Coroutines.Remove(c);
         }
 
-        internal static void StopAll(MonoBehaviour mb, bool includeInvokes)
+        internal static void StopAll(MonoBehaviour mb)
         {
-            if (mb.m_Coroutines.Count == 0) return;
-            foreach (Coroutine c in mb.m_Coroutines.ToArray()) if (includeInvokes || !c.m_IsInvoke) Stop(c);
+            foreach (Coroutine c in mb.m_Coroutines.ToArray()) Stop(c);
         }
 
         static bool Ready(Coroutine c)
@@ -181,10 +84,7 @@ namespace UnityEngine
             {
                 case 0: return Time.frameCount >= c.m_ResumeFrame;
                 case 1: return Time.frameCount >= c.m_ResumeFrame && Time.time + 1e-5f >= c.m_ResumeTime;
-                case 2: return Time.frameCount >= c.m_ResumeFrame && Time.unscaledTime + 1e-5f >= c.m_ResumeTime;
-                case 3: return true;
                 case 4: return ((Coroutine)c.m_WaitOn).m_Done;
-                case 5: return !((IEnumerator)c.m_WaitOn).MoveNext();
                 case 6: return ((AsyncOperation)c.m_WaitOn).isDone;
             }
             return true;
@@ -208,11 +108,6 @@ namespace UnityEngine
                 if (!moved) { c.m_Stack.Pop(); continue; }
                 object y = top.Current;
                 c.m_WaitOn = null;
-                if (y is CustomYieldInstruction cy)
-                {
-                    if (!cy.keepWaiting) continue;
-                    c.m_Kind = 5; c.m_WaitOn = cy; return;
-                }
                 if (y is IEnumerator nested) { c.m_Stack.Push(nested); continue; }
                 if (y is Coroutine other)
                 {
@@ -226,14 +121,13 @@ namespace UnityEngine
                 }
                 c.m_ResumeFrame = Time.frameCount + 1;
                 if (y is WaitForSeconds w) { c.m_Kind = 1; c.m_ResumeTime = Time.time + w.m_Seconds; return; }
-                if (y is WaitForEndOfFrame) { c.m_Kind = 3; return; }
                 c.m_Kind = 0;
                 return;
             }
             if (!c.m_Done) Stop(c);
         }
 
-        internal static void Tick(bool endOfFrame)
+        internal static void Tick()
         {
             if (s_Active.Count == 0) return;
             foreach (Coroutine c in s_Active.ToArray())
@@ -241,7 +135,6 @@ namespace UnityEngine
                 if (c.m_Done) continue;
                 MonoBehaviour o = c.m_Owner;
                 if (o.m_Destroyed || o.gameObject == null || !o.gameObject.activeInHierarchy) { Stop(c); continue; }
-                if ((c.m_Kind == 3) != endOfFrame) continue;
                 if (!Ready(c)) continue;
                 Step(c);
             }
@@ -258,7 +151,6 @@ namespace UnityEngine
         internal static int s_AssetMode;
         static readonly List<KeyValuePair<Object, float>> s_PendingDestroy = new List<KeyValuePair<Object, float>>();
         static readonly List<KeyValuePair<int, Action>> s_Scheduled = new List<KeyValuePair<int, Action>>();
-        static float s_FixedAccumulator;
 
         /// <summary>Exceptions thrown by game code inside messages and coroutines (Unity logs them and goes on).</summary>
         public static readonly List<Exception> exceptions = new List<Exception>();
@@ -286,7 +178,7 @@ namespace UnityEngine
         {
             go.m_IsAsset = true;
             s_Objects.Remove(go);
-            foreach (Component c in go.m_Components) if (c is MonoBehaviour mb) Coroutines.StopAll(mb, true);
+            foreach (Component c in go.m_Components) if (c is MonoBehaviour mb) Coroutines.StopAll(mb);
             foreach (Transform t in go.m_Transform.m_Children) MarkAsset(t.m_GameObject);
         }
 
@@ -360,7 +252,7 @@ namespace UnityEngine
                 {
                     foreach (Component c in g.m_Components)
                     {
-                        if (c is MonoBehaviour mb) Coroutines.StopAll(mb, true);
+                        if (c is MonoBehaviour mb) Coroutines.StopAll(mb);
                         c.m_Destroyed = true;
                     }
                     g.m_Destroyed = true;
@@ -372,7 +264,7 @@ namespace UnityEngine
                 if (c is Transform) { Debug.LogError("Can't destroy Transform component of '" + c.name + "'."); return; }
                 if (c.m_EnabledState) { c.m_EnabledState = false; Messages.Send(c, "OnDisable"); }
                 if (c.m_Awoken) Messages.Send(c, "OnDestroy");
-                if (c is MonoBehaviour mb) Coroutines.StopAll(mb, true);
+                if (c is MonoBehaviour mb) Coroutines.StopAll(mb);
                 c.m_Destroyed = true;
                 if (c.gameObject != null) c.gameObject.m_Components.Remove(c);
             }
@@ -414,22 +306,8 @@ namespace UnityEngine
                 if (r is IEnumerator e && !mb.m_Destroyed && mb.gameObject.activeInHierarchy) mb.StartCoroutine(e);
             }
 
-            s_FixedAccumulator += Time.deltaTime;
-            int steps = 0;
-            while (Time.fixedDeltaTime > 0 && s_FixedAccumulator + 1e-6f >= Time.fixedDeltaTime && steps < 20)
-            {
-                s_FixedAccumulator -= Time.fixedDeltaTime;
-                steps++;
-                Time.s_InFixed = true;
-                try { Call(Behaviours(), "FixedUpdate"); }
-                finally { Time.s_InFixed = false; }
-            }
-            if (steps == 20) s_FixedAccumulator = 0;
-
             Call(Behaviours(), "Update");
-            Coroutines.Tick(false);
-            Call(Behaviours(), "LateUpdate");
-            Coroutines.Tick(true);
+            Coroutines.Tick();
 
             if (s_Scheduled.Count > 0)
             {
@@ -471,14 +349,12 @@ namespace UnityEngine
             s_Objects.Clear();
             s_PendingDestroy.Clear();
             s_Scheduled.Clear();
-            s_FixedAccumulator = 0;
             Coroutines.Clear();
             exceptions.Clear();
             UnityEngine.SceneManagement.SceneManager.ResetState();
             Resources.ResetState();
             Time.ResetState();
             Input.ResetState();
-            PlayerPrefs.DeleteAll();
             Application.ResetState();
             UnityEngine.Analytics.Analytics.ResetState();
             UnityEngine.Advertisements.Advertisement.ResetState();

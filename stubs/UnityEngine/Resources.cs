@@ -29,7 +29,6 @@ namespace UnityEngine
             using (StreamReader r = new StreamReader(new MemoryStream(bytes), Encoding.UTF8, true)) m_Text = r.ReadToEnd();
         }
         public string text { get { return m_Text; } }
-        public byte[] bytes { get { return m_Bytes ?? Encoding.UTF8.GetBytes(m_Text); } }
         public override string ToString() { return m_Text; }
     }
 
@@ -43,21 +42,6 @@ namespace UnityEngine
             Messages.Send(so, "OnEnable");
             return so;
         }
-        public static ScriptableObject CreateInstance(string className)
-        {
-            foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                Type t = a.GetType(className);
-                if (t != null) return CreateInstance(t);
-            }
-            return null;
-        }
-    }
-
-    public class ResourceRequest : AsyncOperation
-    {
-        internal Object m_Asset;
-        public Object asset { get { return m_Asset; } }
     }
 
     public static class Resources
@@ -94,9 +78,6 @@ namespace UnityEngine
             Add(path, go);
             return go;
         }
-
-        /// <summary>Host-side: removes an asset path from the table.</summary>
-        public static void Remove(string path) { s_Table.Remove(Norm(path)); }
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
@@ -142,7 +123,6 @@ namespace UnityEngine
             foreach (Object o in LoadAll(path, typeof(T))) r.Add((T)o);
             return r.ToArray();
         }
-        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
         public static Object[] LoadAll(string path, Type systemTypeInstance)
         {
             string key = Norm(path);
@@ -189,18 +169,6 @@ namespace UnityEngine
             foreach (KeyValuePair<string, Object> kv in found) r.Add(kv.Value);
             return r.ToArray();
         }
-
-        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            ResourceRequest r = new ResourceRequest { m_Asset = Load(path, type) };
-            r.Finish();
-            return r;
-        }
-
-        public static AsyncOperation UnloadUnusedAssets() { AsyncOperation op = new AsyncOperation(); op.Finish(); return op; }
-        public static void UnloadAsset(Object assetToUnload) { }
 
         internal static void ResetState()
         {

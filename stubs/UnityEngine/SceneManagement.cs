@@ -19,7 +19,6 @@ namespace UnityEngine
         public bool allowSceneActivation { get; set; } = true;
         public bool isDone { get { return m_Done; } }
         public float progress { get { return m_Progress; } }
-        public int priority { get; set; }
         public event Action<AsyncOperation> completed;
         internal void Finish()
         {
@@ -42,15 +41,6 @@ namespace UnityEngine.SceneManagement
         internal bool m_Loaded;
         public string name { get { return m_Name; } }
         public int buildIndex { get { return m_Index; } }
-        public bool isLoaded { get { return m_Loaded; } }
-        public bool IsValid() { return m_Name != null; }
-        public string path { get { return m_Name == null ? null : "Assets/Scenes/" + m_Name + ".unity"; } }
-        public GameObject[] GetRootGameObjects()
-        {
-            List<GameObject> r = new List<GameObject>();
-            foreach (GameObject go in Engine.AllGameObjects()) if (go.transform.parent == null && !go.m_DontDestroy) r.Add(go);
-            return r.ToArray();
-        }
         public static bool operator ==(Scene a, Scene b) { return a.m_Index == b.m_Index && a.m_Name == b.m_Name; }
         public static bool operator !=(Scene a, Scene b) { return !(a == b); }
         public override bool Equals(object o) { return o is Scene s && s == this; }
@@ -74,17 +64,7 @@ namespace UnityEngine.SceneManagement
             s_Scenes.Add(new KeyValuePair<string, Action>(name, build));
         }
 
-        public static int sceneCount { get { return 1; } }
-        public static int sceneCountInBuildSettings { get { return s_Scenes.Count; } }
-
         public static Scene GetActiveScene() { return s_Active; }
-        public static Scene GetSceneAt(int index) { return s_Active; }
-        public static Scene GetSceneByBuildIndex(int index)
-        {
-            if (index < 0 || index >= s_Scenes.Count) return new Scene { m_Index = -1 };
-            return new Scene { m_Name = s_Scenes[index].Key, m_Index = index, m_Loaded = index == s_Active.m_Index };
-        }
-        public static Scene GetSceneByName(string name) { return GetSceneByBuildIndex(IndexOf(name)); }
 
         static int IndexOf(string name)
         {
@@ -117,9 +97,6 @@ namespace UnityEngine.SceneManagement
         }
 
         public static AsyncOperation LoadSceneAsync(string sceneName) { return Async(Check(IndexOf(sceneName), sceneName)); }
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return LoadSceneAsync(sceneName); }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return Async(Check(sceneBuildIndex, sceneBuildIndex.ToString())); }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) { return LoadSceneAsync(sceneBuildIndex); }
 
         static AsyncOperation Async(int index)
         {
@@ -131,7 +108,6 @@ namespace UnityEngine.SceneManagement
 
         /// <summary>Host-side: loads the scene at once (not at the end of the frame).</summary>
         public static void LoadSceneNow(string sceneName) { int i = Check(IndexOf(sceneName), sceneName); if (i >= 0) DoLoad(i); }
-        public static void LoadSceneNow(int index) { if (Check(index, index.ToString()) >= 0) DoLoad(index); }
 
         internal static void EndOfFrame()
         {
@@ -180,8 +156,6 @@ namespace UnityEngine.SceneManagement
                     catch (Exception e) { Engine.ReportException(e, "sceneLoaded handler"); }
                 }
         }
-
-        public static bool SetActiveScene(Scene scene) { return scene == s_Active; }
 
         internal static void ResetState()
         {

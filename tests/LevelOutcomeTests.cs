@@ -1,0 +1,257 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Analytics;
+using SVGImporter;
+using Xunit;
+
+/// <summary>
+/// Issue 3, points 6 to 11: winning, the mended win slips, failing and restarting, substances,
+/// hints, pause.
+/// </summary>
+public class LevelOutcomeTests
+{
+	static readonly Vector2 stack = new Vector2(540f, 900f);
+
+	static ObjectUIHandle[] Handles()
+	{
+		return GameUI.self.objectsBar.objectsRoot.GetComponentsInChildren<ObjectUIHandle>();
+	}
+
+	static DragableObject Place(ObjectUIHandle handle, float hold = 0f)
+	{
+		DragableObject piece = Host.DragFromBar(handle);
+		Engine.Run(hold, Host.frameTime);
+		Host.MovePointer(stack);
+		Host.Release(stack);
+		return piece;
+	}
+
+	/// <summary>
+	/// Places every bar piece (holding the first for `hold` seconds), waits out the balance
+	/// countdown and lets the level-completed screen play its steps.
+	/// </summary>
+	static DragableObject[] Win(float hold = 0f)
+	{
+		DragableObject[] pieces = Handles().Select((h, i) => Place(h, i == 0 ? hold : 0f)).ToArray();
+		Engine.Run(8f, Host.frameTime);
+		Assert.True(GameUI.self.levelCompletedScreen.activeSelf);
+		Engine.Run(3f, Host.frameTime);
+		return pieces;
+	}
+
+	static void Restart()
+	{
+		GameUI.self.OnRestartLevelButtonClick();
+		Host.Frames(3);
+	}
+
+	static int Sent(string name)
+	{
+		return Analytics.sentEvents.Count(e => e.Key == name);
+	}
+
+	static GameFinishedScreen_WellDone Screen()
+	{
+		return GameUI.self.levelCompletedScreen.GetComponent<GameFinishedScreen_WellDone>();
+	}
+
+	[Fact]
+	public void WinningTheLastMapOfAWorldPaysUnlocksTheNextWorldAndPlaysTheCompletedScreen()
+	{
+		TestGame.StartAtLevel("02");
+		DragableObject[] pieces = Win();
+		Assert.All(pieces, p => Assert.Equal(RigidbodyType2D.Static, p.GetComponent<Rigidbody2D>().bodyType));
+		// Three stars on the second map: 10 diamonds times 2^(1/3), paid as 4 a star.
+		Assert.Equal(12, GameManager.GetDiamondsCount());
+		Assert.Equal(3, GameManager.GetLevelStarsRecord("02"));
+		Assert.True(GameManager.IsLevelFinished("02"));
+		Assert.True(GameManager.IsWorldUnlocked("World2") && GameManager.IsLevelUnlocked("03"));
+		Assert.Equal(100.0, Social.reportedProgress["ACHIEVEMENT_ID_WORLD_1"]);
+		Assert.Equal(1, Social.reportedScores["ftb_levels"]);
+		Assert.Equal(3, Social.reportedScores["ftb_stars"]);
+		Assert.Equal(1, Sent("LEVEL_FINISHED"));
+
+		GameFinishedScreen_WellDone screen = Screen();
+		Assert.Equal("LVL 2", screen.levelNameText.text);
+		Assert.EndsWith("s", screen.timeElapsedText.text);
+		Assert.All(screen.stars, s => {
+			Assert.True(s.activeSelf && s.transform.GetChild(1).gameObject.activeSelf);
+			Assert.Equal("+4", s.GetComponentInChildren<DiamondsCollectionEffect>().diamondsText.text);
+		});
+		Assert.Equal(0, screen.diamondsUpdater.GetOffset());
+		Assert.Equal("12", screen.diamondsUpdater.text.text);
+		Assert.True(screen.newRecordStars.activeSelf);
+		Assert.True(screen.polaroid.gameObject.activeSelf);
+		Assert.Equal(512, screen.polaroid.img.texture.width);
+
+		// A piece falling after the win is no failure.
+		Host.DropOnGround(pieces[0]);
+		Host.Frames(40);
+		Assert.False(GameUI.self.levelFailedScreen.activeSelf);
+		Assert.Equal(0, Sent("GAME_OVER"));
+		TestGame.NoExceptions();
+	}
+
+	[Fact]
+	public void ASlowRepeatWithNoStarPaysNothingKeepsTheTimeRecordAndTheWellDoneAdWaitsItsCooldown()
+	{
+		TestGame.StartAtLevel("01");
+		AppLovin.shown.Clear();
+		Win();
+		float record = GameManager.GetLevelTimeRecord("01");
+		Assert.True(record > 0f);
+		Assert.True(Screen().newRecordTime.activeSelf);
+		// The well-done location's cooldown (180 s from start) has not passed yet.
+		Assert.Empty(AppLovin.shown);
+
+		Restart();
+		Win(200f);
+		Assert.Equal(0, TimeManager.self.GetCurrentStarsCount());
+		Assert.Equal(10, GameManager.GetDiamondsCount());
+		Assert.Equal(3, GameManager.GetLevelStarsRecord("01"));
+		Assert.Equal(record, GameManager.GetLevelTimeRecord("01"));
+		Assert.False(Screen().newRecordTime.activeSelf);
+		Assert.DoesNotContain(Screen().stars, s => s.activeSelf);
+		Assert.Equal(new[] { "interstitial" }, AppLovin.shown);
+		TestGame.NoExceptions();
+	}
+
+	[Fact]
+	public void AfterTenMinutesTheCompletedScreenGivesTheChickenThenAsksForARating()
+	{
+		TestGame.StartAtLevel("01");
+		typeof(GameFinishedScreen_WellDone).GetField("lastOpenTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0f);
+		GameManager.UnlockItem(PrefsPath.noAdsKey);
+		Engine.Run(610f, 0.5f);
+		Win();
+		ShopManager shop = ShopManager.findSelf;
+		Assert.True(shop.unlockedChickenPopup.activeSelf);
+		Assert.True(GameManager.IsItemUnlocked(GiftsManager.findSelf.chicken.shopID));
+		Assert.False(shop.rateThisAppPopup.gameObject.activeSelf);
+		shop.unlockedChickenPopup.SetActive(false);
+		Host.Frames(2);
+		Assert.True(shop.rateThisAppPopup.gameObject.activeSelf);
+		Assert.True(Screen().polaroid.gameObject.activeSelf);
+		TestGame.NoExceptions();
+	}
+
+	[Fact]
+	public void ADroppedPieceExplodesEndsTheLevelAndRestartBuildsItAgain()
+	{
+		TestGame.StartAtLevel("01");
+		Assert.False(GameUI.self.hintWidget.activeSelf);
+		ObjectUIHandle[] handles = Handles();
+		DragableObject placed = Place(handles[0]);
+		GameObject placedObject = placed.gameObject;
+		Color color = placed.myColor;
+		DragableObject held = Host.DragFromBar(handles[1]);
+		// A piece still held reaching the ground ends nothing.
+		Host.DropOnGround(held);
+		Host.Frames(40);
+		Assert.False(GameUI.self.levelFailedScreen.activeSelf);
+
+		Host.DropOnGround(placed);
+		Host.Frames(1);
+		Assert.True(placedObject == null && held == null && held.gameObject != null);
+		SVGRenderer[] cubes = Object.FindObjectsOfType<SVGRenderer>().Where(r => r.name == "Cube").ToArray();
+		Assert.Equal(32, cubes.Length);
+		Assert.All(cubes, c => Assert.Equal(color, c.color));
+		Assert.Equal(1, Sent("GAME_OVER"));
+		Assert.Equal(2, GameManager.currentLevelTries);
+		Host.Frames(30);
+		Assert.True(GameUI.self.levelFailedScreen.activeSelf);
+
+		Restart();
+		Assert.False(GameUI.self.levelFailedScreen.activeSelf);
+		Assert.Equal(2, Handles().Length);
+		Assert.Empty(Object.FindObjectsOfType<DragableObject>());
+		TestGame.NoExceptions();
+	}
+
+	[Fact]
+	public void FireBurnsWoodAfterTheTemplatesBurnTimeAndTheWarningShowsOncePerInstall()
+	{
+		TestGame.StartAtLevel("03");
+		Assert.True(GameUI.self.dangerWoodFire.activeSelf);
+		SubstanceManager.findSelf.GetComponent<Substance_Wood>().burnTime = 2f;
+		ObjectUIHandle[] handles = Handles();
+		DragableObject fire = Place(handles[0]);
+		DragableObject wood = Place(handles[1]);
+		Assert.NotNull(fire.GetComponent<Substance_Fire>());
+		Assert.Equal(2f, wood.GetComponent<Substance_Wood>().burnTime);
+		GameObject stand = GameObject.FindGameObjectWithTag("Stand");
+		Host.Collide(fire.gameObject, wood.gameObject);
+		Host.Collide(fire.gameObject, stand);
+		// The stand took the template's 1 s when the level was built, the piece 2 s when created.
+		Host.Frames(35);
+		Assert.True(stand == null && wood != null);
+		Host.Frames(30);
+		Assert.True(wood == null && fire != null);
+		Assert.Contains(Object.FindObjectsOfType<SVGRenderer>(), r => r.name == "Cube");
+
+		LevelManager.findSelf.RestartLevel();
+		Host.Frames(3);
+		Assert.Equal(2, Handles().Length);
+		Assert.False(GameUI.self.dangerWoodFire.activeSelf);
+		TestGame.NoExceptions();
+	}
+
+	[Fact]
+	public void AGlassPieceTakesItsHandlesColour()
+	{
+		TestGame.StartAtLevel("02");
+		ObjectUIHandle handle = Handles().First(h => h.substance == SubstanceType.Glass);
+		DragableObject glass = Place(handle);
+		Vector4 color = handle.dragInstantiate.myCustomBlockColor;
+		Assert.Equal(color, glass.GetComponent<Substance_Glass>().color);
+		Material material = glass.svgRenderer.transparentMaterial;
+		Assert.NotSame(SubstanceManager.findSelf.customBlocksMaterialSprite, material);
+		Assert.Equal(color, material.GetVector("colorPaletteUV"));
+		TestGame.NoExceptions();
+	}
+
+	[Fact]
+	public void TheHintButtonTakesAHintAndShowsTheOverlayOrOffersTheHintPack()
+	{
+		TestGame.StartAtLevel("04");
+		Assert.True(GameUI.self.hintAvialablePopup.activeSelf);
+		GameUI.self.hintWidget.GetComponent<Hint>().OnHintButtonClicked();
+		Assert.Equal(0, GameManager.GetHintsCount());
+		Assert.True(LevelManager.findSelf.hintContent.gameObject.activeSelf);
+		Assert.False(GameUI.self.hintWidget.activeSelf);
+		Host.DropOnGround(Place(Handles()[0]));
+		Assert.False(LevelManager.findSelf.hintContent.gameObject.activeSelf);
+
+		Restart();
+		Assert.False(GameUI.self.hintAvialablePopup.activeSelf);
+		GameUI.self.hintWidget.GetComponent<Hint>().OnHintButtonClicked();
+		BuyItemPopup buy = ShopManager.findSelf.buyItemPopup;
+		Assert.True(buy.gameObject.activeSelf);
+		Assert.Equal(GameManager.self.hintPack.shopName, buy.itemNameText.text);
+		Assert.False(LevelManager.findSelf.hintContent.gameObject.activeSelf);
+		TestGame.NoExceptions();
+	}
+
+	[Fact]
+	public void PauseStopsTimeAndResumeRestoresIt()
+	{
+		TestGame.StartAtLevel("01");
+		Host.DragFromBar(Handles()[0]);
+		float fixedDelta = Time.fixedDeltaTime;
+		GameUI.self.OnPauseButtonClick();
+		float elapsed = TimeManager.self.timeElapsed;
+		Host.Frames(10);
+		Assert.True(GameUI.self.pausePanel.activeSelf);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(0f, Time.fixedDeltaTime);
+		Assert.Equal(elapsed, TimeManager.self.timeElapsed);
+
+		GameUI.self.OnResumeButtonClicked();
+		Host.Frames(10);
+		Assert.False(GameUI.self.pausePanel.activeSelf);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(fixedDelta, Time.fixedDeltaTime);
+		Assert.True(TimeManager.self.timeElapsed > elapsed);
+		TestGame.NoExceptions();
+	}
+}

@@ -1,0 +1,291 @@
+using UnityEngine;
+using UnityEngine.Purchasing;
+using CodeStage.AntiCheat.ObscuredTypes;
+using Xunit;
+
+public class ShopTests
+{
+	static ShopManager Shop { get { return PersistentManager<ShopManager>.findSelf; } }
+	static GameManager Game { get { return PersistentManager<GameManager>.findSelf; } }
+
+	static T Item<T>(Shop tab, string id) where T : PurchaseableItem
+	{
+		return (T)tab.items.Find(x => x.shopID == id);
+	}
+
+	// A new process over the same prefs: the launch counter goes up once more.
+	static void Relaunch()
+	{
+		Engine.Reset();
+		typeof(GameManager).GetField("increasedLaunchCounter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+		Scenes.Register();
+		Scenes.Start();
+		Engine.Run(8f, Host.frameTime);
+	}
+
+	[Fact]
+	public void ShopManagerOpensTabsAndPopupsAndClosesThem()
+	{
+		TestGame.StartAtMenu();
+		ShopManager shop = Shop;
+		MusicItem rock = Item<MusicItem>(shop.musicShop, "music_rock");
+		Assert.True(rock.lockedIcon.activeSelf);
+		Assert.False(Item<MusicItem>(shop.musicShop, "music_relax").lockedIcon.activeSelf);
+
+		shop.Open();
+		Assert.True(shop.shopWindow.gameObject.activeSelf);
+		Assert.True(shop.cuttersShop.gameObject.activeSelf);
+		Assert.False(shop.musicShop.gameObject.activeSelf);
+		shop.OpenDiamondsShop();
+		Assert.True(shop.diamondsShop.gameObject.activeSelf);
+		Assert.False(shop.cuttersShop.gameObject.activeSelf);
+		shop.OpenMusicShopAt(rock, false);
+		Assert.True(shop.musicShop.gameObject.activeSelf);
+		Assert.True(shop.musicShop.unlockButton.stateLocked.activeSelf);
+		Assert.Equal("300", shop.musicShop.unlockButton.costText.text);
+
+		Assert.True(ShopManager.ShowPopup_UnlockedChicken().activeSelf);
+		Assert.True(ShopManager.ShowPopup_SpecialOffer().activeSelf);
+		ShopManager.ShowPopup_OutOfDiamonds();
+		ShopManager.ShowPopup_RemoveAllAds();
+		GameWorld world = LevelManager.self.gameWorlds[1];
+		ShopManager.ShowPopup_NotEnoughStars(world, 2, false);
+		Assert.Equal("2/" + world.requiredStars, shop.notEnoughStarsPopup.progressText.text);
+		ShopManager.ShowPopup_UnlockLevel("03", false);
+		Assert.Equal("Level 03", shop.unlockLevelPopup.levelNameText.text);
+		Assert.True(shop.outOfDiamondsPopup.gameObject.activeSelf);
+		Assert.True(shop.removeAllAdsPopup.gameObject.activeSelf);
+		ShopManager.CloseAllPopups();
+		Assert.False(shop.unlockedChickenPopup.activeSelf);
+		Assert.False(shop.specialOfferPopup.gameObject.activeSelf);
+		Assert.False(shop.outOfDiamondsPopup.gameObject.activeSelf);
+		Assert.False(shop.removeAllAdsPopup.gameObject.activeSelf);
+		Assert.False(shop.notEnoughStarsPopup.gameObject.activeSelf);
+		Assert.False(shop.unlockLevelPopup.gameObject.activeSelf);
+
+		GameManager.UnlockAllMusic();
+		Assert.False(rock.lockedIcon.activeSelf);
+		Assert.Equal(1, ShopManager.SpecialOfferPartsUnlocked());
+		TestGame.NoExceptions();
+	}
+
+	[Fact]
+	public void SpecialOfferShowsInTheMenuEveryIntervalLaunchesWhileNoPartIsOwned()
+	{
+		TestGame.StartAtMenu();
+		Assert.False(Shop.specialOfferPopup.gameObject.activeSelf);
+		Assert.Equal(2, GameManager.GetGameLaunchedTimesCount());
+		Assert.Equal(6, GameManager.GetSpecialOfferNextTime());
+		GameManager.SetSpecialOfferNextTime(3);
+		Relaunch();
+		Assert.True(Shop.specialOfferPopup.gameObject.activeSelf);
+		Assert.Equal(8, GameManager.GetSpecialOfferNextTime());
+		Relaunch();
+		Assert.False(Shop.specialOfferPopup.gameObject.activeSelf);
+		GameManager.SetSpecialOfferNextTime(4);
+		GameManager.UnlockItem(PrefsPath.allMusicKey);
+		Relaunch();
+		Assert.False(Shop.specialOfferPopup.gameObject.activeSelf);
+		Assert.Equal(4, GameManager.GetSpecialOfferNextTime());
+		TestGame.NoExceptions();
+	}
+
+	[Fact]
+	public void ChoosingInTheShopSelectsOrBuysWithDiamonds()
+	{
+		TestGame.StartAtMenu();
+		Shop cutters = Shop.cuttersShop;
+		Przecinak saw = Item<Przecinak>(cutters, "cutter_saw");
+		Shop.OpenCuttersShopAt(saw, true);
+		BuyItemPopup popup = Shop.buyItemPopup;
+		Assert.True(popup.gameObject.activeSelf);
+		Assert.Equal("200", popup.costText.text);
+		Assert.Equal("Saw", popup.itemNameText.text);
+
+		GameManager.AddDiamonds(250);
+		popup.OnBuyItemClicked();
+		Assert.False(popup.gameObject.activeSelf);
+		Assert.Equal(50, GameManager.GetDiamondsCount());
+		Assert.True(GameManager.IsItemUnlocked("cutter_saw"));
+		Assert.True(GameManager.IsItemSelected("cutter_saw"));
+		Assert.False(GameManager.IsItemSelected("cutter_classic"));
+		Assert.True(cutters.unlockButton.stateSelected.activeSelf);
+
+		GameManager.UnlockItem("music_rock");
+		Shop.OpenMusicShopAt(Item<MusicItem>(Shop.musicShop, "music_rock"), true);
+		Assert.False(popup.gameObject.activeSelf);
+		Assert.True(GameManager.IsItemSelected("music_rock"));
+		Assert.False(GameManager.IsItemSelected("music_relax"));
+		Assert.True(Shop.musicShop.unlockButton.stateSelected.activeSelf);
+
+		Shop.OpenMusicShopAt(Item<MusicItem>(Shop.musicShop, "music_facebook"), true);
+		popup.OnBuyItemClicked();
+		Assert.True(Shop.outOfDiamondsPopup.gameObject.activeSelf);
+		Assert.False(GameManager.IsItemUnlocked("music_facebook"));
+		Assert.Equal(50, GameManager.GetDiamondsCount());
+		TestGame.NoExceptions();
+	}
+
+	[Fact]
+	public void InALevelTheHintPackBuysHintsAndTheChosenCuttersSpawn()
+	{
+		TestGame.StartAtLevel("04");
+		GameManager.SetHintsCount(0);
+		Object.FindObjectOfType<Hint>().OnHintButtonClicked();
+		Assert.True(Shop.buyItemPopup.gameObject.activeSelf);
+		GameManager.AddDiamonds(60);
+		Shop.buyItemPopup.OnBuyItemClicked();
+		Assert.Equal(3, GameManager.GetHintsCount());
+		Assert.Equal(10, GameManager.GetDiamondsCount());
+		Assert.False(Shop.buyItemPopup.gameObject.activeSelf);
+
+		GameManager.UnlockItem("cutter_saw");
+		Shop.OpenCuttersShopAt(Item<Przecinak>(Shop.cuttersShop, "cutter_saw"), true);
+		GameUI.self.SpawnSelectedPrzecinak(Vector2.zero);
+		GameUI.self.SpawnRandomCutter(Vector2.one);
+		Przecinak[] spawned = GameUI.self.topMostCanvas.GetComponentsInChildren<Przecinak>();
+		Assert.Equal(2, spawned.Length);
+		Assert.All(spawned, p => Assert.Equal("cutter_saw", p.shopID));
+		Assert.Equal(new Vector3(1f, 1f, 0f), spawned[1].transform.position);
+		TestGame.NoExceptions();
+	}
+
+	[Fact]
+	public void PurchaserPricesThePopupsAndGrantsOnlyPaidPurchases()
+	{
+		TestGame.StartAtMenu();
+		ShopManager shop = Shop;
+		Assert.True(Purchaser.IsInitialized());
+		Assert.Equal("$2.99", shop.noAdsPopup.priceText.text);
+		Assert.Equal("$2.99", shop.removeAllAdsPopup.priceText.text);
+		Assert.Equal("$2.99", shop.unlockAllLevelsPopup.priceText.text);
+		Assert.Equal("$1.99", shop.unlockAllCuttersPopup.priceText.text);
+		Assert.Equal("$1.99", shop.unlockAllMusicPopup.priceText.text);
+		Assert.Equal("$6.99", shop.outOfDiamondsPopup.cost3000.text);
+		Assert.Equal("$0.99", shop.diamondsShop.cost0300.text);
+		Assert.Equal("$4.99", shop.specialOfferPopup.priceOffer.text);
+		Assert.Equal("9.96 USD", shop.specialOfferPopup.priceOverall.text);
+		Assert.Equal("50%\nOFF", shop.specialOfferPopup.offText.text);
+		Assert.True(shop.specialOfferPopup.crossout.activeSelf);
+
+		shop.noAdsPopup.BuyNoAds();
+		shop.outOfDiamondsPopup.BuyDiamonds1000();
+		Host.Frames(3);
+		Assert.False(GameManager.IsNoAdsEnabled());
+		Assert.Equal(0, GameManager.GetDiamondsCount());
+
+		StandInStore.paying = true;
+		try
+		{
+			shop.outOfDiamondsPopup.BuyDiamonds1000();
+			Host.Frames(3);
+			shop.unlockAllLevelsPopup.OnBuyButtonClicked();
+			Host.Frames(3);
+			shop.specialOfferPopup.BuySpecialOffer();
+			Host.Frames(3);
+		}
+		finally { StandInStore.paying = false; }
+		Assert.Equal(1000, GameManager.GetDiamondsCount());
+		Assert.True(GameManager.IsLevelUnlocked("04"));
+		Assert.True(GameManager.IsNoAdsEnabled());
+		Assert.True(GameManager.IsItemUnlocked("cutter_chicken"));
+		Assert.True(GameManager.IsItemUnlocked("music_facebook"));
+		Assert.Equal(4, ShopManager.SpecialOfferPartsUnlocked());
+		TestGame.NoExceptions();
+	}
+
+	[Fact]
+	public void RestorePurchasesReportsFailureUnpaidAndSuccessPaid()
+	{
+		TestGame.StartAtMenu();
+		RestorePurchasesPopup popup = Shop.restorePurchasesPopup;
+		Purchaser.findSelf.RestorePurchases();
+		Host.Frames(3);
+		Assert.True(popup.gameObject.activeSelf);
+		Assert.True(popup.textFailed.activeSelf);
+		Assert.False(popup.textSuccessful.activeSelf);
+		StandInStore.paying = true;
+		try
+		{
+			Purchaser.findSelf.RestorePurchases();
+			Host.Frames(3);
+		}
+		finally { StandInStore.paying = false; }
+		Assert.True(popup.textSuccessful.activeSelf);
+		Assert.False(popup.textFailed.activeSelf);
+		TestGame.NoExceptions();
+	}
+
+	static void WinLevel()
+	{
+		CountdownTimer.OnFinished();
+		Engine.Run(10f, Host.frameTime);
+	}
+
+	[Fact]
+	public void AfterALevelGiftsUnlockTheChickenThenTheMusic()
+	{
+		TestGame.StartAtLevel("01");
+		GiftsManager gifts = GiftsManager.findSelf;
+		gifts.timeToUnlockChicken = 2f;
+		gifts.timeToUnlockMusic = 4f;
+		Engine.Run(3f, Host.frameTime);
+		WinLevel();
+		Assert.True(GameManager.IsItemUnlocked("cutter_chicken"));
+		Assert.True(Shop.unlockedChickenPopup.activeSelf);
+		Assert.False(GameManager.IsItemUnlocked("music_rock"));
+		Shop.unlockedChickenPopup.SetActive(false);
+
+		GameUI.self.OnNextLevelButtonClick();
+		Engine.Run(3f, Host.frameTime);
+		WinLevel();
+		Assert.True(GameManager.IsItemUnlocked("music_rock"));
+		Assert.True(Shop.unlockedMusicPopup.activeSelf);
+		TestGame.NoExceptions();
+	}
+
+	[Fact]
+	public void GiftsOfferTheSpecialOfferByTimeWhileNoPartIsOwnedThenFacebook()
+	{
+		TestGame.StartAtMenu();
+		GiftsManager gifts = GiftsManager.findSelf;
+		gifts.timeToUnlockChicken = gifts.timeToUnlockMusic = 1e6f;
+		Engine.Run(600f, 1f);
+		GameManager.UnlockItem(PrefsPath.noAdsKey);
+		Shop.StartCoroutine(gifts.EvaluateGifts());
+		Assert.Equal(0, gifts.GetLastGiftPopupsCount());
+		Assert.False(Shop.specialOfferPopup.gameObject.activeSelf);
+
+		ObscuredPrefs.SetInt(PrefsPath.itemUnlocked + PrefsPath.noAdsKey, 0);
+		Shop.StartCoroutine(gifts.EvaluateGifts());
+		Assert.True(Shop.specialOfferPopup.gameObject.activeSelf);
+		Shop.specialOfferPopup.gameObject.SetActive(false);
+		Host.Frames(2);
+		Assert.Equal(1, gifts.GetLastGiftPopupsCount());
+		Assert.False(Shop.joinOnFacebookPopup.gameObject.activeSelf);
+
+		Engine.Run(130f, 1f);
+		Shop.StartCoroutine(gifts.EvaluateGifts());
+		Assert.False(Shop.specialOfferPopup.gameObject.activeSelf);
+		Assert.True(Shop.joinOnFacebookPopup.gameObject.activeSelf);
+		Shop.joinOnFacebookPopup.OnLikeButtonClicked();
+		Assert.True(GameManager.IsItemUnlocked("music_facebook"));
+		Assert.Equal(Game.facebookProfileURL, Application.lastOpenedURL);
+		TestGame.NoExceptions();
+	}
+
+	[Fact]
+	public void RateThisAppOpensTheStorePageAndIsNotAskedAgain()
+	{
+		TestGame.StartAtMenu();
+		RateThisAppPopup rate = Shop.rateThisAppPopup;
+		ShopManager.ShowPopup_RateThisApp();
+		Assert.True(rate.gameObject.activeSelf);
+		rate.OnRateButtonClicked();
+		Assert.Equal(rate.androidUrl, Application.lastOpenedURL);
+		ShopManager.CloseAllPopups();
+		ShopManager.ShowPopup_RateThisApp();
+		Assert.False(rate.gameObject.activeSelf);
+		TestGame.NoExceptions();
+	}
+}
