@@ -23,14 +23,9 @@ public class AdsSocialTests
 	/// <summary>Places every piece of the bar and waits through the balance countdown.</summary>
 	static void WinLevel()
 	{
-		ObjectUIHandle handle;
-		for (int i = 0; (handle = GameUI.self.objectsBar.objectsRoot.GetComponentInChildren<ObjectUIHandle>()) != null; i++)
-		{
-			Host.DragFromBar(handle);
-			Vector2 point = new Vector2(540f, 800f + 200f * i);
-			Host.MovePointer(point);
-			Host.Release(point);
-		}
+		ObjectUIHandle[] handles = TestGame.Handles();
+		for (int i = 0; i < handles.Length; i++)
+			TestGame.Place(handles[i], new Vector2(540f, 800f + 200f * i));
 		Engine.Run(8f, Host.frameTime);
 	}
 

@@ -12,27 +12,13 @@ public class LevelOutcomeTests
 {
 	static readonly Vector2 stack = new Vector2(540f, 900f);
 
-	static ObjectUIHandle[] Handles()
-	{
-		return GameUI.self.objectsBar.objectsRoot.GetComponentsInChildren<ObjectUIHandle>();
-	}
-
-	static DragableObject Place(ObjectUIHandle handle, float hold = 0f)
-	{
-		DragableObject piece = Host.DragFromBar(handle);
-		Engine.Run(hold, Host.frameTime);
-		Host.MovePointer(stack);
-		Host.Release(stack);
-		return piece;
-	}
-
 	/// <summary>
 	/// Places every bar piece (holding the first for `hold` seconds), waits out the balance
 	/// countdown and lets the level-completed screen play its steps.
 	/// </summary>
 	static DragableObject[] Win(float hold = 0f)
 	{
-		DragableObject[] pieces = Handles().Select((h, i) => Place(h, i == 0 ? hold : 0f)).ToArray();
+		DragableObject[] pieces = TestGame.Handles().Select((h, i) => TestGame.Place(h, stack, i == 0 ? hold : 0f)).ToArray();
 		Engine.Run(8f, Host.frameTime);
 		Assert.True(GameUI.self.levelCompletedScreen.activeSelf);
 		Engine.Run(3f, Host.frameTime);
@@ -140,8 +126,8 @@ public class LevelOutcomeTests
 	{
 		TestGame.StartAtLevel("01");
 		Assert.False(GameUI.self.hintWidget.activeSelf);
-		ObjectUIHandle[] handles = Handles();
-		DragableObject placed = Place(handles[0]);
+		ObjectUIHandle[] handles = TestGame.Handles();
+		DragableObject placed = TestGame.Place(handles[0], stack);
 		GameObject placedObject = placed.gameObject;
 		Color color = placed.myColor;
 		DragableObject held = Host.DragFromBar(handles[1]);
@@ -163,7 +149,7 @@ public class LevelOutcomeTests
 
 		Restart();
 		Assert.False(GameUI.self.levelFailedScreen.activeSelf);
-		Assert.Equal(2, Handles().Length);
+		Assert.Equal(2, TestGame.Handles().Length);
 		Assert.Empty(Object.FindObjectsOfType<DragableObject>());
 		TestGame.NoExceptions();
 	}
@@ -174,9 +160,9 @@ public class LevelOutcomeTests
 		TestGame.StartAtLevel("03");
 		Assert.True(GameUI.self.dangerWoodFire.activeSelf);
 		SubstanceManager.findSelf.GetComponent<Substance_Wood>().burnTime = 2f;
-		ObjectUIHandle[] handles = Handles();
-		DragableObject fire = Place(handles[0]);
-		DragableObject wood = Place(handles[1]);
+		ObjectUIHandle[] handles = TestGame.Handles();
+		DragableObject fire = TestGame.Place(handles[0], stack);
+		DragableObject wood = TestGame.Place(handles[1], stack);
 		Assert.NotNull(fire.GetComponent<Substance_Fire>());
 		Assert.Equal(2f, wood.GetComponent<Substance_Wood>().burnTime);
 		GameObject stand = GameObject.FindGameObjectWithTag("Stand");
@@ -191,7 +177,7 @@ public class LevelOutcomeTests
 
 		LevelManager.findSelf.RestartLevel();
 		Host.Frames(3);
-		Assert.Equal(2, Handles().Length);
+		Assert.Equal(2, TestGame.Handles().Length);
 		Assert.False(GameUI.self.dangerWoodFire.activeSelf);
 		TestGame.NoExceptions();
 	}
@@ -200,8 +186,8 @@ public class LevelOutcomeTests
 	public void AGlassPieceTakesItsHandlesColour()
 	{
 		TestGame.StartAtLevel("02");
-		ObjectUIHandle handle = Handles().First(h => h.substance == SubstanceType.Glass);
-		DragableObject glass = Place(handle);
+		ObjectUIHandle handle = TestGame.Handles().First(h => h.substance == SubstanceType.Glass);
+		DragableObject glass = TestGame.Place(handle, stack);
 		Vector4 color = handle.dragInstantiate.myCustomBlockColor;
 		Assert.Equal(color, glass.GetComponent<Substance_Glass>().color);
 		Material material = glass.svgRenderer.transparentMaterial;
@@ -219,7 +205,7 @@ public class LevelOutcomeTests
 		Assert.Equal(0, GameManager.GetHintsCount());
 		Assert.True(LevelManager.findSelf.hintContent.gameObject.activeSelf);
 		Assert.False(GameUI.self.hintWidget.activeSelf);
-		Host.DropOnGround(Place(Handles()[0]));
+		Host.DropOnGround(TestGame.Place(TestGame.Handles()[0], stack));
 		Assert.False(LevelManager.findSelf.hintContent.gameObject.activeSelf);
 
 		Restart();
@@ -236,7 +222,7 @@ public class LevelOutcomeTests
 	public void PauseStopsTimeAndResumeRestoresIt()
 	{
 		TestGame.StartAtLevel("01");
-		Host.DragFromBar(Handles()[0]);
+		Host.DragFromBar(TestGame.Handles()[0]);
 		float fixedDelta = Time.fixedDeltaTime;
 		GameUI.self.OnPauseButtonClick();
 		float elapsed = TimeManager.self.timeElapsed;

@@ -8,19 +8,6 @@ public class LevelPlayTests
 {
 	static readonly Vector2 center = new Vector2(540f, 900f);
 
-	static ObjectUIHandle[] Handles()
-	{
-		return GameUI.self.objectsBar.objectsRoot.GetComponentsInChildren<ObjectUIHandle>();
-	}
-
-	static DragableObject Place(ObjectUIHandle handle, Vector2 at)
-	{
-		DragableObject piece = Host.DragFromBar(handle);
-		Host.MovePointer(at);
-		Host.Release(at);
-		return piece;
-	}
-
 	static Slider RotationSlider()
 	{
 		return GameUI.self.rotationSlider.GetComponent<Slider>();
@@ -30,7 +17,7 @@ public class LevelPlayTests
 	public void LoadBuildsTheNamedLevelFromItsFile()
 	{
 		TestGame.StartAtLevel("04");
-		ObjectUIHandle[] handles = Handles();
+		ObjectUIHandle[] handles = TestGame.Handles();
 		Assert.Equal(new[] { "Block_01_M_magnetic", "Block_02_S_glass", "Block_02_S_wood" }, handles.Select(h => h.dragInstantiate.objectToSpawn.name).OrderBy(n => n));
 		ObjectUIHandle wood = handles.Single(h => h.substance == SubstanceType.Wood);
 		float column = SubstanceManager.substanceIndexMappings[SubstanceType.Wood] * 0.2f + 0.1f;
@@ -53,7 +40,7 @@ public class LevelPlayTests
 	public void DraggingDownFromTheBarCreatesAPieceThatFollowsTurnsAndIsPlaced()
 	{
 		TestGame.StartAtLevel("01");
-		ObjectUIHandle handle = Handles()[0];
+		ObjectUIHandle handle = TestGame.Handles()[0];
 		DragableObject piece = Host.DragFromBar(handle);
 		Rigidbody2D body = piece.GetComponent<Rigidbody2D>();
 		Assert.Same(handle, piece.uiHandle);
@@ -83,12 +70,12 @@ public class LevelPlayTests
 	{
 		TestGame.StartAtLevel("01");
 		RectTransform filler = GameUI.self.progressBar.filler;
-		ObjectUIHandle[] handles = Handles();
-		Place(handles[0], center);
+		ObjectUIHandle[] handles = TestGame.Handles();
+		TestGame.Place(handles[0], center);
 		Assert.InRange(filler.sizeDelta.x, 1f, 259f);
 		Host.Frames(5);
 		Assert.Equal(new Vector2(260f, 30f), filler.sizeDelta);
-		Place(handles[1], center);
+		TestGame.Place(handles[1], center);
 		Host.Frames(5);
 		Assert.Equal(520f, filler.sizeDelta.x);
 		TestGame.NoExceptions();
@@ -102,7 +89,7 @@ public class LevelPlayTests
 		Host.Frames(30);
 		Assert.Equal(0f, time.timeElapsed);
 		Assert.Equal(3, time.GetCurrentStarsCount());
-		ObjectUIHandle[] handles = Handles();
+		ObjectUIHandle[] handles = TestGame.Handles();
 		Host.DragFromBar(handles[0]);
 		Engine.Frame(25f);
 		Assert.Equal("25", GameUI.self.timeWidget.preText.text);
@@ -125,7 +112,7 @@ public class LevelPlayTests
 	public void BalanceCountdownRunsWhileTheStackStaysStillThenFinishes()
 	{
 		TestGame.StartAtLevel("01");
-		DragableObject[] pieces = Handles().Select(h => Place(h, center)).ToArray();
+		DragableObject[] pieces = TestGame.Handles().Select(h => TestGame.Place(h, center)).ToArray();
 		Host.Collide(pieces[1].gameObject, GameObject.FindGameObjectWithTag("Stand"));
 		Host.Frames(20);
 		CountdownTimer timer = GameUI.self.countdownTimer;
@@ -149,7 +136,7 @@ public class LevelPlayTests
 	public void SidewaysDragsScrollTheBarWithinItsContentAndCreateNothing()
 	{
 		TestGame.StartAtLevel("02");
-		ObjectUIHandle[] handles = Handles();
+		ObjectUIHandle[] handles = TestGame.Handles();
 		RectTransform content = (RectTransform)GameUI.self.objectsBar.objectsRoot;
 		// The bar scrolls 1.5 times the pointer's move, within 905 - 700 (its content's width past the bar's).
 		Host.ScrollBar(handles[1], -100f);
@@ -175,11 +162,11 @@ public class LevelPlayTests
 	public void APlacedPieceCanBePickedUpAgainAndRewindUndoesTheLastLivingMove()
 	{
 		TestGame.StartAtLevel("01");
-		ObjectUIHandle[] handles = Handles();
+		ObjectUIHandle[] handles = TestGame.Handles();
 		DragableObject first = Host.DragFromBar(handles[0]);
 		RotationSlider().value = 30f;
 		Host.Release(center);
-		DragableObject second = Place(handles[1], center);
+		DragableObject second = TestGame.Place(handles[1], center);
 		Vector3 placed = first.transform.position;
 		Host.PressOn(first, center + new Vector2(0f, 60f));
 		Assert.Same(first, PersistentManager<PlayerController>.self.GetCurrentDragableObject());

@@ -40,6 +40,25 @@ public static class TestGame
 		Host.Frames(2);
 	}
 
+	public static ObjectUIHandle[] Handles()
+	{
+		return GameUI.self.objectsBar.objectsRoot.GetComponentsInChildren<ObjectUIHandle>();
+	}
+
+	/// <summary>
+	/// Drags the handle's piece down from the bar, holds it for `hold` seconds, and lets it go at a
+	/// screen point.
+	/// </summary>
+	public static DragableObject Place(ObjectUIHandle handle, Vector2 at, float hold = 0f)
+	{
+		DragableObject piece = Host.DragFromBar(handle);
+		if (hold > 0f)
+			Engine.Run(hold, Host.frameTime);
+		Host.MovePointer(at);
+		Host.Release(at);
+		return piece;
+	}
+
 	public static void NoExceptions()
 	{
 		Assert.Empty(Engine.exceptions);
