@@ -402,7 +402,6 @@ public static class Scenes
 		sound.musicSource.transform.SetParent(sound.transform, false);
 		sound.sfxSource = new GameObject("SFX").AddComponent<AudioSource>();
 		sound.sfxSource.transform.SetParent(sound.transform, false);
-		sound.musicClips = new List<AudioClip>(Prefabs.musicClips);
 		sound.sfxClips = new List<AudioClip>(Prefabs.sfxClips);
 
 		// The game's Inputs turns the mouse into a touch; it lives with the touches manager.

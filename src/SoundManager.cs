@@ -13,12 +13,6 @@ public class SoundManager : PersistentManager<SoundManager> {
 	public AudioSource sfxSource;
 
 	/// <summary>
-	/// One clip per MusicItem, named as the item's shopID.
-	/// </summary>
-	[Header("Muzyka")]
-	public List<AudioClip> musicClips = new List<AudioClip>();
-
-	/// <summary>
 	/// Effects by clip name; a variation is the name with "_" and its number, e.g. "06_well_done_2".
 	/// </summary>
 	[Header("Efekty")]
@@ -55,7 +49,7 @@ public class SoundManager : PersistentManager<SoundManager> {
 	/// Keeps the current track playing across scene loads when the same item is still selected.
 	/// </summary>
 	void PlayMusic(MusicItem item){
-		AudioClip clip = musicClips.Find (x => x.name == item.shopID);
+		AudioClip clip = item.musicClip;
 		if (musicSource.clip == clip && musicSource.isPlaying)
 			return;
 		musicSource.clip = clip;
