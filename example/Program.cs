@@ -1,6 +1,6 @@
 // The host's part: the frame loop the Unity player would run. Registers the scenes, starts at the
-// Preloader (or, with a map name, straight at the level scene) and runs 30 frames a second.
-//   dotnet run --project example -- [SECONDS] [MAP] [--prefs=FILE] [--fresh]
+// Preloader, as the installed game does, and runs 30 frames a second.
+//   dotnet run --project example -- [SECONDS] [--prefs=FILE] [--fresh]
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -13,16 +13,13 @@ static class Program
 	public static void Main(string[] args)
 	{
 		float seconds = 10f;
-		string map = null;
 		string prefs = null;
 		bool fresh = false;
-		int positional = 0;
 		foreach (string arg in args)
 		{
 			if (arg.StartsWith("--prefs=")) prefs = arg.Substring("--prefs=".Length);
 			else if (arg == "--fresh") fresh = true;
-			else if (positional++ == 0) seconds = float.Parse(arg, CultureInfo.InvariantCulture);
-			else map = arg;
+			else seconds = float.Parse(arg, CultureInfo.InvariantCulture);
 		}
 		if (prefs != null || fresh) Scenes.UsePrefs(prefs ?? ObscuredPrefs.filePath, fresh);
 		Scenes.Register();
@@ -30,7 +27,7 @@ static class Program
 			PreloaderDataHolder preloaded = Object.FindObjectOfType<PreloaderDataHolder>();
 			Debug.Log("Scene loaded: " + scene.buildIndex + " " + scene.name + (preloaded ? " (" + preloaded.items.Count + " preloaded assets kept)" : ""));
 		};
-		if (map == null) Scenes.Start(); else Scenes.StartAtLevel(map);
+		Scenes.Start();
 		Engine.Run(seconds, 1f / 30f);
 		// The Unity player writes the prefs when the app quits.
 		ObscuredPrefs.Save();

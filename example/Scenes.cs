@@ -52,15 +52,6 @@ public static class Scenes
 		SceneManager.LoadSceneNow("Preloader");
 	}
 
-	/// <summary>
-	/// Starts straight at the level scene with the given map, as an editor run of "LevelLoader" would.
-	/// </summary>
-	public static void StartAtLevel(string map)
-	{
-		LevelManager.levelToLoad = map;
-		SceneManager.LoadSceneNow("LevelLoader");
-	}
-
 	// ---------------------------------------------------------------- scene 0: Preloader
 
 	static void BuildPreloader()

@@ -32,8 +32,8 @@ public class MapsRegion : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// An open map loads; an unlockable one offers to buy the map, or the world when the world is
-	/// locked; a locked one does nothing.
+	/// An open map loads; an unlockable one offers to buy the map, or, in a locked world, unlocks the
+	/// world when the stars reach its requiredStars and else offers to buy it; a locked one does nothing.
 	/// </summary>
 	public void OnMapClicked(string map){
 		GameWorld world = LevelManager.GetGameWorld (worldID);
@@ -43,6 +43,9 @@ public class MapsRegion : MonoBehaviour {
 		} else if (IsMapUnlockable (world, map)) {
 			if (GameManager.IsWorldUnlocked (world.id)) {
 				ShopManager.ShowPopup_UnlockLevel (map, false);
+			} else if (GameManager.GetTotalStarsCount () >= world.requiredStars) {
+				// Earned by winning, as LevelManager.UnlockMapIfPossible does; UnlockWorld refreshes the maps.
+				GameManager.UnlockWorld (world.id, true);
 			} else {
 				ShopManager.ShowPopup_NotEnoughStars (world, GameManager.GetTotalStarsCount (), false);
 			}

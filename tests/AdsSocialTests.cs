@@ -14,7 +14,7 @@ public class AdsSocialTests
 
 	static void Start(string map)
 	{
-		TestGame.StartAtLevel(map);
+		TestGame.ReachMap(map);
 		AppLovin.shown.Clear();
 		Chartboost.shown.Clear();
 		Sharing.shared.Clear();

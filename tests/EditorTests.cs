@@ -62,7 +62,7 @@ public class EditorTests
 	[Fact]
 	public void EditorPlacesPiecesSavesALevelTheGameLoadsAndLoadsItBack()
 	{
-		TestGame.StartAtLevel("01");
+		TestGame.ReachMap("01");
 		LevelEditor editor = Editor();
 		// A stand's palette template carries its Stand, as LevelEditor.Load gives stands.
 		DragableObject standTemplate = Object.Instantiate(Piece("Stand_01_L_wood"));
@@ -127,7 +127,7 @@ public class EditorTests
 	[Fact]
 	public void EditorFlipsSavesAndLoadsFollowTheirRules()
 	{
-		TestGame.StartAtLevel("01");
+		TestGame.ReachMap("01");
 		LevelEditor editor = Editor();
 		DragableObject piece = DragAndDrop(Palette(Piece("Block_02_S_glass")), new Vector2(540f, 900f), new Vector2(540f, 700f));
 		Host.Frames(10);
@@ -169,7 +169,7 @@ public class EditorTests
 	[Fact]
 	public void OlderLevelFormatFillsTheBarAndPlacesItsSceneObjects()
 	{
-		TestGame.StartAtLevel("02");
+		TestGame.ReachMap("02");
 		GameLevel level = ScriptableObject.CreateInstance<GameLevel>();
 		level.dragableObjects.Add(new DragableObjectEntry(Resources.Load<ObjectUIHandle>(Prefabs.PiecePath("Block_01_M_UI")), SubstanceType.Glass));
 		level.dragableObjects.Add(new DragableObjectEntry(null, SubstanceType.Wood));

@@ -44,7 +44,7 @@ public class LevelOutcomeTests
 	[Fact]
 	public void WinningTheLastMapOfAWorldPaysUnlocksTheNextWorldAndPlaysTheCompletedScreen()
 	{
-		TestGame.StartAtLevel("02");
+		TestGame.ReachMap("02");
 		DragableObject[] pieces = Win();
 		Assert.All(pieces, p => Assert.Equal(RigidbodyType2D.Static, p.GetComponent<Rigidbody2D>().bodyType));
 		// Three stars on the second map: 10 diamonds times 2^(1/3), paid as 4 a star.
@@ -81,7 +81,7 @@ public class LevelOutcomeTests
 	[Fact]
 	public void ASlowRepeatWithNoStarPaysNothingKeepsTheTimeRecordAndTheWellDoneAdWaitsItsCooldown()
 	{
-		TestGame.StartAtLevel("01");
+		TestGame.ReachMap("01");
 		AppLovin.shown.Clear();
 		Win();
 		float record = GameManager.GetLevelTimeRecord("01");
@@ -105,7 +105,7 @@ public class LevelOutcomeTests
 	[Fact]
 	public void AfterTenMinutesTheCompletedScreenGivesTheChickenThenAsksForARating()
 	{
-		TestGame.StartAtLevel("01");
+		TestGame.ReachMap("01");
 		typeof(GameFinishedScreen_WellDone).GetField("lastOpenTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0f);
 		GameManager.UnlockItem(PrefsPath.noAdsKey);
 		Engine.Run(610f, 0.5f);
@@ -124,7 +124,7 @@ public class LevelOutcomeTests
 	[Fact]
 	public void ADroppedPieceExplodesEndsTheLevelAndRestartBuildsItAgain()
 	{
-		TestGame.StartAtLevel("01");
+		TestGame.ReachMap("01");
 		Assert.False(GameUI.self.hintWidget.activeSelf);
 		ObjectUIHandle[] handles = TestGame.Handles();
 		DragableObject placed = TestGame.Place(handles[0], stack);
@@ -157,7 +157,7 @@ public class LevelOutcomeTests
 	[Fact]
 	public void FireBurnsWoodAfterTheTemplatesBurnTimeAndTheWarningShowsOncePerInstall()
 	{
-		TestGame.StartAtLevel("03");
+		TestGame.ReachMap("03");
 		Assert.True(GameUI.self.dangerWoodFire.activeSelf);
 		SubstanceManager.findSelf.GetComponent<Substance_Wood>().burnTime = 2f;
 		ObjectUIHandle[] handles = TestGame.Handles();
@@ -185,7 +185,7 @@ public class LevelOutcomeTests
 	[Fact]
 	public void AGlassPieceTakesItsHandlesColour()
 	{
-		TestGame.StartAtLevel("02");
+		TestGame.ReachMap("02");
 		ObjectUIHandle handle = TestGame.Handles().First(h => h.substance == SubstanceType.Glass);
 		DragableObject glass = TestGame.Place(handle, stack);
 		Vector4 color = handle.dragInstantiate.myCustomBlockColor;
@@ -199,7 +199,7 @@ public class LevelOutcomeTests
 	[Fact]
 	public void TheHintButtonTakesAHintAndShowsTheOverlayOrOffersTheHintPack()
 	{
-		TestGame.StartAtLevel("04");
+		TestGame.ReachMap("04");
 		Assert.True(GameUI.self.hintAvialablePopup.activeSelf);
 		GameUI.self.hintWidget.GetComponent<Hint>().OnHintButtonClicked();
 		Assert.Equal(0, GameManager.GetHintsCount());
@@ -221,7 +221,7 @@ public class LevelOutcomeTests
 	[Fact]
 	public void PauseStopsTimeAndResumeRestoresIt()
 	{
-		TestGame.StartAtLevel("01");
+		TestGame.ReachMap("01");
 		Host.DragFromBar(TestGame.Handles()[0]);
 		float fixedDelta = Time.fixedDeltaTime;
 		GameUI.self.OnPauseButtonClick();

@@ -16,7 +16,7 @@ public class LevelPlayTests
 	[Fact]
 	public void LoadBuildsTheNamedLevelFromItsFile()
 	{
-		TestGame.StartAtLevel("04");
+		TestGame.ReachMap("04");
 		ObjectUIHandle[] handles = TestGame.Handles();
 		Assert.Equal(new[] { "Block_01_M_magnetic", "Block_02_S_glass", "Block_02_S_wood" }, handles.Select(h => h.dragInstantiate.objectToSpawn.name).OrderBy(n => n));
 		ObjectUIHandle wood = handles.Single(h => h.substance == SubstanceType.Wood);
@@ -39,7 +39,7 @@ public class LevelPlayTests
 	[Fact]
 	public void DraggingDownFromTheBarCreatesAPieceThatFollowsTurnsAndIsPlaced()
 	{
-		TestGame.StartAtLevel("01");
+		TestGame.ReachMap("01");
 		ObjectUIHandle handle = TestGame.Handles()[0];
 		DragableObject piece = Host.DragFromBar(handle);
 		Rigidbody2D body = piece.GetComponent<Rigidbody2D>();
@@ -68,7 +68,7 @@ public class LevelPlayTests
 	[Fact]
 	public void PlacingAPieceMovesTheProgressBarToThePlacedShare()
 	{
-		TestGame.StartAtLevel("01");
+		TestGame.ReachMap("01");
 		RectTransform filler = GameUI.self.progressBar.filler;
 		ObjectUIHandle[] handles = TestGame.Handles();
 		TestGame.Place(handles[0], center);
@@ -84,7 +84,7 @@ public class LevelPlayTests
 	[Fact]
 	public void TimeCountsFromTheFirstPieceToTheLastAndGivesStars()
 	{
-		TestGame.StartAtLevel("01");
+		TestGame.ReachMap("01");
 		TimeManager time = TimeManager.self;
 		Host.Frames(30);
 		Assert.Equal(0f, time.timeElapsed);
@@ -111,7 +111,7 @@ public class LevelPlayTests
 	[Fact]
 	public void BalanceCountdownRunsWhileTheStackStaysStillThenFinishes()
 	{
-		TestGame.StartAtLevel("01");
+		TestGame.ReachMap("01");
 		DragableObject[] pieces = TestGame.Handles().Select(h => TestGame.Place(h, center)).ToArray();
 		Host.Collide(pieces[1].gameObject, GameObject.FindGameObjectWithTag("Stand"));
 		Host.Frames(20);
@@ -135,7 +135,7 @@ public class LevelPlayTests
 	[Fact]
 	public void SidewaysDragsScrollTheBarWithinItsContentAndCreateNothing()
 	{
-		TestGame.StartAtLevel("02");
+		TestGame.ReachMap("02");
 		ObjectUIHandle[] handles = TestGame.Handles();
 		RectTransform content = (RectTransform)GameUI.self.objectsBar.objectsRoot;
 		// The bar scrolls 1.5 times the pointer's move, within 905 - 700 (its content's width past the bar's).
@@ -161,7 +161,7 @@ public class LevelPlayTests
 	[Fact]
 	public void APlacedPieceCanBePickedUpAgainAndRewindUndoesTheLastLivingMove()
 	{
-		TestGame.StartAtLevel("01");
+		TestGame.ReachMap("01");
 		ObjectUIHandle[] handles = TestGame.Handles();
 		DragableObject first = Host.DragFromBar(handles[0]);
 		RotationSlider().value = 30f;

@@ -72,7 +72,7 @@ public class MenuTests
 	[Fact]
 	public void FromALevelNextSkipAndBackToTheMap()
 	{
-		TestGame.StartAtLevel("01");
+		TestGame.ReachMap("01");
 		GameUI.findSelf.OnNextLevelButtonClick();
 		Host.Frames(2);
 		Assert.Equal("02", LevelManager.self.loadedLevel);
@@ -94,7 +94,7 @@ public class MenuTests
 	[Fact]
 	public void NextAndSkipFollowTheWorldAndTheLastMap()
 	{
-		TestGame.StartAtLevel("01");
+		TestGame.ReachMap("01");
 		GameUI.findSelf.OnSkipButtonClicked();
 		Assert.True(Shop.unlockLevelPopup.IsOpen());
 		Assert.True(Shop.unlockLevelPopup.autoLoad);
@@ -145,7 +145,7 @@ public class MenuTests
 	[Fact]
 	public void DiamondPopupsFromALevelLoadWhatTheyUnlock()
 	{
-		TestGame.StartAtLevel("01");
+		TestGame.ReachMap("01");
 		GameManager.AddDiamonds(99);
 		GameUI.findSelf.OnSkipButtonClicked();
 		Shop.unlockLevelPopup.OnBuyButtonClicked();
@@ -166,7 +166,7 @@ public class MenuTests
 	[Fact]
 	public void SettingsToggleSoundAndScreenshotsRestoreAndResume()
 	{
-		TestGame.StartAtLevel("01");
+		TestGame.ReachMap("01");
 		GameUI ui = GameUI.findSelf;
 		SettingsPanel settings = ui.pausePanel.GetComponent<SettingsPanel>();
 		SoundManager sound = GameSystems.soundManager;
@@ -193,7 +193,7 @@ public class MenuTests
 	[Fact]
 	public void SoundPlaysTheSelectedMusicAndNamedEffectsAndKeepsItsStates()
 	{
-		TestGame.StartAtLevel("01");
+		TestGame.ReachMap("01");
 		SoundManager sound = GameSystems.soundManager;
 		Assert.Equal(PersistentManager<GameManager>.self.musicItems[0].shopID, sound.musicSource.clip.name);
 		Assert.True(sound.musicSource.isPlaying);

@@ -129,7 +129,7 @@ public class ShopTests
 	[Fact]
 	public void InALevelTheHintPackBuysHintsAndTheChosenCuttersSpawn()
 	{
-		TestGame.StartAtLevel("04");
+		TestGame.ReachMap("04");
 		GameManager.SetHintsCount(0);
 		Object.FindObjectOfType<Hint>().OnHintButtonClicked();
 		Assert.True(Shop.buyItemPopup.gameObject.activeSelf);
@@ -225,7 +225,7 @@ public class ShopTests
 	[Fact]
 	public void AfterALevelGiftsUnlockTheChickenThenTheMusic()
 	{
-		TestGame.StartAtLevel("01");
+		TestGame.ReachMap("01");
 		GiftsManager gifts = GiftsManager.findSelf;
 		gifts.timeToUnlockChicken = 2f;
 		gifts.timeToUnlockMusic = 4f;

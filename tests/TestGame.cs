@@ -2,7 +2,7 @@ using System.IO;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using CodeStage.AntiCheat.ObscuredTypes;
+using UnityEngine.Purchasing;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -22,6 +22,8 @@ public static class TestGame
 		typeof(GameManager).GetField("increasedLaunchCounter", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		GameManager.currentLevelTries = 1;
 		MainMenu.returnToMap = false;
+		LevelManager.runningFromEditor = true;
+		LevelManager.isRestarting = false;
 		Scenes.Register();
 	}
 
@@ -33,11 +35,72 @@ public static class TestGame
 		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
 	}
 
-	public static void StartAtLevel(string map)
+	/// <summary>
+	/// On the main menu: Play, then the map's button (an open map loads its level).
+	/// </summary>
+	public static void PlayFromMap(string map)
 	{
-		Fresh();
-		Scenes.StartAtLevel(map);
+		PersistentManager<MenusManager>.findSelf.OnPlayButtonClicked();
+		Host.Frames(30);
+		GameObject.Find("Map_" + map).GetComponent<MapButton>().OnClick();
 		Host.Frames(2);
+	}
+
+	/// <summary>
+	/// A new install reaches a map as the player does: Play and map 01 on the main menu, then each
+	/// map before it won with three stars and "Next" on its completed screen.
+	/// </summary>
+	public static void ReachMap(string map)
+	{
+		StartAtMenu();
+		PlayFromMap("01");
+		while (LevelManager.self.loadedLevel != map)
+		{
+			Win();
+			GameUI.self.OnNextLevelButtonClick();
+			Host.Frames(2);
+		}
+		Assert.Equal("LevelLoader", SceneManager.GetActiveScene().name);
+	}
+
+	/// <summary>
+	/// Places every bar piece at a screen point (holding the first for `hold` seconds), waits out the
+	/// balance countdown and lets the level-completed screen play its steps.
+	/// </summary>
+	public static DragableObject[] Win(float hold = 0f)
+	{
+		ObjectUIHandle[] handles = Handles();
+		DragableObject[] pieces = new DragableObject[handles.Length];
+		for (int i = 0; i < handles.Length; i++)
+			pieces[i] = Place(handles[i], new Vector2(540f, 900f), i == 0 ? hold : 0f);
+		Engine.Run(8f, Host.frameTime);
+		Assert.True(GameUI.self.levelCompletedScreen.activeSelf);
+		Engine.Run(3f, Host.frameTime);
+		return pieces;
+	}
+
+	/// <summary>
+	/// A purchase the test pays for: the store stand-in pays only inside this call.
+	/// </summary>
+	public static void Paid(System.Action purchase)
+	{
+		StandInStore.paying = true;
+		try
+		{
+			purchase();
+			Host.Frames(3);
+		}
+		finally { StandInStore.paying = false; }
+	}
+
+	/// <summary>
+	/// The out-of-diamonds popup's free diamonds: a rewarded video watched to the end pays 100.
+	/// </summary>
+	public static void WatchVideoForDiamonds()
+	{
+		ShopManager.ShowPopup_OutOfDiamonds();
+		PersistentManager<ShopManager>.findSelf.outOfDiamondsPopup.OnFreeDiamondsClicked();
+		Host.Frames(3);
 	}
 
 	public static ObjectUIHandle[] Handles()
