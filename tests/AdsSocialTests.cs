@@ -20,15 +20,6 @@ public class AdsSocialTests
 		Sharing.shared.Clear();
 	}
 
-	/// <summary>Places every piece of the bar and waits through the balance countdown.</summary>
-	static void WinLevel()
-	{
-		ObjectUIHandle[] handles = TestGame.Handles();
-		for (int i = 0; i < handles.Length; i++)
-			TestGame.Place(handles[i], new Vector2(540f, 800f + 200f * i));
-		Engine.Run(8f, Host.frameTime);
-	}
-
 	static int AdsShown()
 	{
 		return AppLovin.shown.Count + Chartboost.shown.Count;
@@ -39,7 +30,7 @@ public class AdsSocialTests
 	{
 		Start("01");
 		Engine.Run(181f, 1f);
-		WinLevel();
+		TestGame.Win();
 		Assert.Equal(new[] { "interstitial" }, AppLovin.shown);
 		Assert.True(GameUI.self.levelCompletedScreen.activeSelf);
 		TestGame.NoExceptions();
@@ -166,10 +157,10 @@ public class AdsSocialTests
 	public void FinishingAWorldReportsItsAchievementOnceWithTheScoresAndTheViewsOpen()
 	{
 		Start("02");
-		WinLevel();
+		TestGame.Win();
 		Assert.Equal(100.0, Social.reportedProgress["ACHIEVEMENT_ID_WORLD_1"]);
 		Assert.True(GameManager.IsAchievementUnlockedLocal("ACHIEVEMENT_ID_WORLD_1"));
-		Assert.Equal(1L, Social.reportedScores["ftb_levels"]);
+		Assert.Equal(2L, Social.reportedScores["ftb_levels"]);
 		Assert.Equal((long)GameManager.GetTotalStarsCount(), Social.reportedScores["ftb_stars"]);
 		Social.reportedProgress.Clear();
 		SocialManager.self.UnlockAchievement("ACHIEVEMENT_ID_WORLD_1");
@@ -184,10 +175,12 @@ public class AdsSocialTests
 	[Fact]
 	public void WithoutSignInNothingIsReportedOrRememberedUntilALaterSignIn()
 	{
-		Start("01");
+		// The sign-in at start fails.
+		TestGame.Fresh();
 		LocalPlayerStandIn player = (LocalPlayerStandIn)Social.localUser;
 		player.authenticateSucceeds = false;
-		Host.Frames(40);
+		Scenes.Start();
+		Engine.Run(8f, Host.frameTime);
 		SocialManager social = SocialManager.self;
 		social.UnlockAchievement("ACHIEVEMENT_ID_WORLD_2");
 		social.SubmitLeaderboardScore_Stars();
@@ -209,7 +202,7 @@ public class AdsSocialTests
 	public void PolaroidSharesTheLevelPhotoWithTheWatermarkAtTheBottomRight()
 	{
 		Start("01");
-		WinLevel();
+		TestGame.Win();
 		Engine.Run(5f, Host.frameTime);
 		Polaroid polaroid = GameUI.self.levelCompletedScreen.GetComponent<GameFinishedScreen_WellDone>().polaroid;
 		Assert.True(polaroid.gameObject.activeSelf);

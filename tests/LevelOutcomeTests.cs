@@ -12,19 +12,6 @@ public class LevelOutcomeTests
 {
 	static readonly Vector2 stack = new Vector2(540f, 900f);
 
-	/// <summary>
-	/// Places every bar piece (holding the first for `hold` seconds), waits out the balance
-	/// countdown and lets the level-completed screen play its steps.
-	/// </summary>
-	static DragableObject[] Win(float hold = 0f)
-	{
-		DragableObject[] pieces = TestGame.Handles().Select((h, i) => TestGame.Place(h, stack, i == 0 ? hold : 0f)).ToArray();
-		Engine.Run(8f, Host.frameTime);
-		Assert.True(GameUI.self.levelCompletedScreen.activeSelf);
-		Engine.Run(3f, Host.frameTime);
-		return pieces;
-	}
-
 	static void Restart()
 	{
 		GameUI.self.OnRestartLevelButtonClick();
@@ -45,17 +32,17 @@ public class LevelOutcomeTests
 	public void WinningTheLastMapOfAWorldPaysUnlocksTheNextWorldAndPlaysTheCompletedScreen()
 	{
 		TestGame.ReachMap("02");
-		DragableObject[] pieces = Win();
+		DragableObject[] pieces = TestGame.Win();
 		Assert.All(pieces, p => Assert.Equal(RigidbodyType2D.Static, p.GetComponent<Rigidbody2D>().bodyType));
-		// Three stars on the second map: 10 diamonds times 2^(1/3), paid as 4 a star.
-		Assert.Equal(12, GameManager.GetDiamondsCount());
+		// Three stars on the second map: 10 diamonds times 2^(1/3), paid as 4 a star, after 01's 10.
+		Assert.Equal(22, GameManager.GetDiamondsCount());
 		Assert.Equal(3, GameManager.GetLevelStarsRecord("02"));
 		Assert.True(GameManager.IsLevelFinished("02"));
 		Assert.True(GameManager.IsWorldUnlocked("World2") && GameManager.IsLevelUnlocked("03"));
 		Assert.Equal(100.0, Social.reportedProgress["ACHIEVEMENT_ID_WORLD_1"]);
-		Assert.Equal(1, Social.reportedScores["ftb_levels"]);
-		Assert.Equal(3, Social.reportedScores["ftb_stars"]);
-		Assert.Equal(1, Sent("LEVEL_FINISHED"));
+		Assert.Equal(2, Social.reportedScores["ftb_levels"]);
+		Assert.Equal(6, Social.reportedScores["ftb_stars"]);
+		Assert.Equal(2, Sent("LEVEL_FINISHED"));
 
 		GameFinishedScreen_WellDone screen = Screen();
 		Assert.Equal("LVL 2", screen.levelNameText.text);
@@ -65,7 +52,7 @@ public class LevelOutcomeTests
 			Assert.Equal("+4", s.GetComponentInChildren<DiamondsCollectionEffect>().diamondsText.text);
 		});
 		Assert.Equal(0, screen.diamondsUpdater.GetOffset());
-		Assert.Equal("12", screen.diamondsUpdater.text.text);
+		Assert.Equal("22", screen.diamondsUpdater.text.text);
 		Assert.True(screen.newRecordStars.activeSelf);
 		Assert.True(screen.polaroid.gameObject.activeSelf);
 		Assert.Equal(512, screen.polaroid.img.texture.width);
@@ -83,7 +70,7 @@ public class LevelOutcomeTests
 	{
 		TestGame.ReachMap("01");
 		AppLovin.shown.Clear();
-		Win();
+		TestGame.Win();
 		float record = GameManager.GetLevelTimeRecord("01");
 		Assert.True(record > 0f);
 		Assert.True(Screen().newRecordTime.activeSelf);
@@ -91,7 +78,7 @@ public class LevelOutcomeTests
 		Assert.Empty(AppLovin.shown);
 
 		Restart();
-		Win(200f);
+		TestGame.Win(200f);
 		Assert.Equal(0, TimeManager.self.GetCurrentStarsCount());
 		Assert.Equal(10, GameManager.GetDiamondsCount());
 		Assert.Equal(3, GameManager.GetLevelStarsRecord("01"));
@@ -107,9 +94,9 @@ public class LevelOutcomeTests
 	{
 		TestGame.ReachMap("01");
 		typeof(GameFinishedScreen_WellDone).GetField("lastOpenTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0f);
-		GameManager.UnlockItem(PrefsPath.noAdsKey);
+		TestGame.Paid(() => ShopManager.findSelf.noAdsPopup.BuyNoAds());
 		Engine.Run(610f, 0.5f);
-		Win();
+		TestGame.Win();
 		ShopManager shop = ShopManager.findSelf;
 		Assert.True(shop.unlockedChickenPopup.activeSelf);
 		Assert.True(GameManager.IsItemUnlocked(GiftsManager.findSelf.chicken.shopID));
