@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Xunit;
@@ -14,7 +13,10 @@ public class MenuTests
 		MapButton b = Map(map);
 		return (b.openState.activeSelf ? "open" : b.unlockableState.activeSelf ? "unlockable" : "locked") + (b.currentMarker.activeSelf ? "*" : "");
 	}
-	static void OpenMap() { PersistentManager<MainMenu>.findSelf.StartGame(); Host.Frames(30); }
+	static string[] All() { return new[] { Looks("01"), Looks("02"), Looks("03"), Looks("04") }; }
+	static GameUI UI { get { return GameUI.findSelf; } }
+	static void OpenMap() { Menus.OnPlayButtonClicked(); Host.Frames(30); }
+	static void BackToMap() { UI.GoToMap(); Host.Frames(30); }
 
 	[Fact]
 	public void MainMenuOpensTheMapAndTheShopAndReturnsHome()
@@ -36,35 +38,51 @@ public class MenuTests
 	public void MapsShowTheirStateAndOfferWhatFits()
 	{
 		TestGame.StartAtMenu();
-		GameManager.SetLevelStarsRecord("01", 2);
 		OpenMap();
-		Assert.Equal(new[] { "open*", "unlockable", "unlockable", "unlockable" }, new[] { Looks("01"), Looks("02"), Looks("03"), Looks("04") });
-		Assert.True(Map("01").stars[1].activeSelf);
-		Assert.False(Map("01").stars[2].activeSelf);
-		Map("03").OnClick();
-		Assert.True(Shop.notEnoughStarsPopup.IsOpen());
-		Assert.Equal("2/3", Shop.notEnoughStarsPopup.progressText.text);
-		Assert.False(Shop.notEnoughStarsPopup.autoLoad);
+		Assert.Equal(new[] { "open*", "unlockable", "unlockable", "unlockable" }, All());
 		Map("02").OnClick();
 		Assert.True(Shop.unlockLevelPopup.IsOpen());
 		Assert.Equal("02", Shop.unlockLevelPopup.targetLevel);
 		Assert.False(Shop.unlockLevelPopup.autoLoad);
+		ShopManager.CloseAllPopups();
 		Map("01").OnClick();
 		Host.Frames(2);
 		Assert.Equal("LevelLoader", SceneManager.GetActiveScene().name);
 		Assert.Equal("01", LevelManager.self.loadedLevel);
+		TestGame.Win(25f);
+		BackToMap();
+		Assert.Equal(new[] { "open", "open*", "unlockable", "unlockable" }, All());
+		Assert.True(Map("01").stars[1].activeSelf);
+		Assert.False(Map("01").stars[2].activeSelf);
+		Map("03").OnClick();
+		Assert.Equal("2/3", Shop.notEnoughStarsPopup.progressText.text);
+		Assert.False(Shop.notEnoughStarsPopup.autoLoad);
+		ShopManager.CloseAllPopups();
+		// Issue 12: replayed for three stars, the stars reach World2's requiredStars.
+		Map("01").OnClick();
+		Host.Frames(2);
+		TestGame.Win();
+		BackToMap();
+		int diamonds = GameManager.GetDiamondsCount();
+		Map("03").OnClick();
+		Assert.False(Shop.notEnoughStarsPopup.IsOpen());
+		Assert.Equal(new[] { "open", "open", "open*", "unlockable" }, All());
+		Assert.Equal(diamonds, GameManager.GetDiamondsCount());
 		TestGame.NoExceptions();
 	}
 
 	[Fact]
-	public void MapsOfAnOpenWorldAfterALockedMapAreLocked()
+	public void AWorldBoughtPastALockedMapOpensOnlyItsFirstMap()
 	{
 		TestGame.StartAtMenu();
 		OpenMap();
-		GameManager.UnlockWorld("World2", false);
-		Assert.Equal(new[] { "open*", "unlockable", "locked", "locked" }, new[] { Looks("01"), Looks("02"), Looks("03"), Looks("04") });
+		for (int i = 0; i < 3; i++)
+			TestGame.WatchVideoForDiamonds();
 		Map("03").OnClick();
-		Assert.False(Shop.unlockLevelPopup.IsOpen());
+		Shop.notEnoughStarsPopup.OnBuyButtonClicked();
+		Assert.Equal(new[] { "open", "unlockable", "open*", "unlockable" }, All());
+		Map("04").OnClick();
+		Assert.Equal("04", Shop.unlockLevelPopup.targetLevel);
 		Assert.False(Shop.notEnoughStarsPopup.IsOpen());
 		TestGame.NoExceptions();
 	}
@@ -73,18 +91,18 @@ public class MenuTests
 	public void FromALevelNextSkipAndBackToTheMap()
 	{
 		TestGame.ReachMap("01");
-		GameUI.findSelf.OnNextLevelButtonClick();
+		TestGame.Win(45f);
+		UI.OnNextLevelButtonClick();
 		Host.Frames(2);
 		Assert.Equal("02", LevelManager.self.loadedLevel);
-		Assert.True(GameManager.IsLevelUnlocked("02"));
-		GameUI.findSelf.OnNextLevelButtonClick();
-		Assert.True(Shop.notEnoughStarsPopup.IsOpen());
+		TestGame.Win(45f);
+		UI.OnNextLevelButtonClick();
+		Assert.Equal("2/3", Shop.notEnoughStarsPopup.progressText.text);
 		Assert.True(Shop.notEnoughStarsPopup.autoLoad);
-		GameUI.findSelf.OnSkipButtonClicked();
+		UI.OnSkipButtonClicked();
 		Assert.True(Shop.skipLevelUnlockWorldPopup.IsOpen());
 		ShopManager.CloseAllPopups();
-		GameUI.findSelf.GoToMap();
-		Host.Frames(2);
+		BackToMap();
 		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
 		Assert.True(Menus.mapsWindow.IsOpen());
 		Assert.Equal(Menus.mapPosition, Menus.slidingContent.anchoredPosition);
@@ -95,24 +113,25 @@ public class MenuTests
 	public void NextAndSkipFollowTheWorldAndTheLastMap()
 	{
 		TestGame.ReachMap("01");
-		GameUI.findSelf.OnSkipButtonClicked();
+		UI.OnSkipButtonClicked();
 		Assert.True(Shop.unlockLevelPopup.IsOpen());
 		Assert.True(Shop.unlockLevelPopup.autoLoad);
 		Assert.False(GameManager.IsLevelUnlocked("02"));
-		GameManager.UnlockLevel("02");
-		GameUI.findSelf.OnSkipButtonClicked();
+		ShopManager.CloseAllPopups();
+		TestGame.Win();
+		UI.OnSkipButtonClicked();
 		Host.Frames(2);
 		Assert.Equal("02", LevelManager.self.loadedLevel);
-		GameManager.SetLevelStarsRecord("01", 3);
-		GameUI.findSelf.OnNextLevelButtonClick();
-		Host.Frames(2);
-		Assert.Equal("03", LevelManager.self.loadedLevel);
+		for (int i = 0; i < 3; i++)
+		{
+			TestGame.Win();
+			UI.OnNextLevelButtonClick();
+			Host.Frames(2);
+		}
 		Assert.True(GameManager.IsWorldUnlocked("World2"));
-		LevelManager.self.LoadLevel("04");
-		Host.Frames(2);
-		GameUI.findSelf.OnNextLevelButtonClick();
-		Assert.True(GameUI.findSelf.finishedAllLevelsPopup.activeSelf);
-		GameUI.findSelf.GoToMainMenu();
+		Assert.Equal("04", LevelManager.self.loadedLevel);
+		Assert.True(UI.finishedAllLevelsPopup.activeSelf);
+		UI.GoToMainMenu();
 		Host.Frames(2);
 		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
 		Assert.False(Menus.mapsWindow.IsOpen());
@@ -124,19 +143,22 @@ public class MenuTests
 	{
 		TestGame.StartAtMenu();
 		OpenMap();
-		GameManager.AddDiamonds(150);
 		Map("02").OnClick();
 		Shop.unlockLevelPopup.OnBuyButtonClicked();
-		Assert.Equal(50, GameManager.GetDiamondsCount());
+		Assert.True(Shop.outOfDiamondsPopup.IsOpen());
+		TestGame.WatchVideoForDiamonds();
+		Map("02").OnClick();
+		Shop.unlockLevelPopup.OnBuyButtonClicked();
+		Assert.Equal(0, GameManager.GetDiamondsCount());
 		Assert.False(Shop.unlockLevelPopup.IsOpen());
 		Assert.Equal("open*", Looks("02"));
 		Map("03").OnClick();
 		Shop.notEnoughStarsPopup.OnBuyButtonClicked();
 		Assert.True(Shop.outOfDiamondsPopup.IsOpen());
 		Assert.False(GameManager.IsWorldUnlocked("World2"));
-		GameManager.AddDiamonds(250);
+		TestGame.Paid(() => Shop.outOfDiamondsPopup.BuyDiamonds1000());
 		Shop.notEnoughStarsPopup.OnBuyButtonClicked();
-		Assert.Equal(0, GameManager.GetDiamondsCount());
+		Assert.Equal(700, GameManager.GetDiamondsCount());
 		Assert.Equal("open*", Looks("03"));
 		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
 		TestGame.NoExceptions();
@@ -146,20 +168,22 @@ public class MenuTests
 	public void DiamondPopupsFromALevelLoadWhatTheyUnlock()
 	{
 		TestGame.ReachMap("01");
-		GameManager.AddDiamonds(99);
-		GameUI.findSelf.OnSkipButtonClicked();
+		UI.OnSkipButtonClicked();
 		Shop.unlockLevelPopup.OnBuyButtonClicked();
 		Assert.True(Shop.outOfDiamondsPopup.IsOpen());
 		Assert.False(GameManager.IsLevelUnlocked("02"));
-		GameManager.AddDiamonds(301);
+		TestGame.WatchVideoForDiamonds();
+		UI.OnSkipButtonClicked();
 		Shop.unlockLevelPopup.OnBuyButtonClicked();
 		Host.Frames(2);
 		Assert.Equal("02", LevelManager.self.loadedLevel);
-		GameUI.findSelf.OnSkipButtonClicked();
+		UI.OnSkipButtonClicked();
+		Shop.skipLevelUnlockWorldPopup.OnBuyButtonClicked();
+		TestGame.Paid(() => Shop.outOfDiamondsPopup.BuyDiamonds1000());
 		Shop.skipLevelUnlockWorldPopup.OnBuyButtonClicked();
 		Host.Frames(2);
 		Assert.Equal("03", LevelManager.self.loadedLevel);
-		Assert.Equal(0, GameManager.GetDiamondsCount());
+		Assert.Equal(700, GameManager.GetDiamondsCount());
 		TestGame.NoExceptions();
 	}
 
@@ -205,20 +229,14 @@ public class MenuTests
 		Assert.True(sound.musicSource.mute);
 		Assert.False(sound.sfxSource.mute);
 		Assert.Equal(1, sound.musicSource.playCount);
-		GameManager gm = PersistentManager<GameManager>.self;
-		GameManager.SetItemSelected(gm.musicItems[0].shopID, false);
-		GameManager.SetItemSelected(gm.musicItems[1].shopID, true);
+		string id = PersistentManager<GameManager>.self.musicItems[1].shopID;
+		TestGame.Paid(() => Shop.unlockAllMusicPopup.OnBuyButtonClicked());
+		Shop.OpenMusicShopAt((MusicItem)Shop.musicShop.items.Find(x => x.shopID == id), true);
 		LevelManager.self.RestartLevel();
 		Host.Frames(2);
-		Assert.Equal(gm.musicItems[1].shopID, sound.musicSource.clip.name);
-		StandInStore.paying = true;
-		try
-		{
-			PersistentManager<Purchaser>.findSelf.RestorePurchases();
-			Host.Frames(2);
-			Assert.True(Shop.restorePurchasesPopup.textSuccessful.activeSelf);
-		}
-		finally { StandInStore.paying = false; }
+		Assert.Equal(id, sound.musicSource.clip.name);
+		TestGame.Paid(() => Purchaser.findSelf.RestorePurchases());
+		Assert.True(Shop.restorePurchasesPopup.textSuccessful.activeSelf);
 		TestGame.NoExceptions();
 	}
 }
