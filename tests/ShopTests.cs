@@ -1,6 +1,4 @@
 using UnityEngine;
-using UnityEngine.Purchasing;
-using CodeStage.AntiCheat.ObscuredTypes;
 using Xunit;
 
 public class ShopTests
@@ -63,7 +61,7 @@ public class ShopTests
 		Assert.False(shop.notEnoughStarsPopup.gameObject.activeSelf);
 		Assert.False(shop.unlockLevelPopup.gameObject.activeSelf);
 
-		GameManager.UnlockAllMusic();
+		TestGame.Paid(() => shop.unlockAllMusicPopup.OnBuyButtonClicked());
 		Assert.False(rock.lockedIcon.activeSelf);
 		Assert.Equal(1, ShopManager.SpecialOfferPartsUnlocked());
 		TestGame.NoExceptions();
@@ -76,17 +74,15 @@ public class ShopTests
 		Assert.False(Shop.specialOfferPopup.gameObject.activeSelf);
 		Assert.Equal(2, GameManager.GetGameLaunchedTimesCount());
 		Assert.Equal(6, GameManager.GetSpecialOfferNextTime());
-		GameManager.SetSpecialOfferNextTime(3);
-		Relaunch();
-		Assert.True(Shop.specialOfferPopup.gameObject.activeSelf);
-		Assert.Equal(8, GameManager.GetSpecialOfferNextTime());
-		Relaunch();
-		Assert.False(Shop.specialOfferPopup.gameObject.activeSelf);
-		GameManager.SetSpecialOfferNextTime(4);
-		GameManager.UnlockItem(PrefsPath.allMusicKey);
-		Relaunch();
-		Assert.False(Shop.specialOfferPopup.gameObject.activeSelf);
-		Assert.Equal(4, GameManager.GetSpecialOfferNextTime());
+		// Shown at launch 6 (next at 11); all music bought at 7 keeps it hidden when due at 11.
+		for (int launch = 3; launch <= 11; launch++)
+		{
+			Relaunch();
+			Assert.Equal(launch == 6, Shop.specialOfferPopup.gameObject.activeSelf);
+			if (launch == 7)
+				TestGame.Paid(() => Shop.unlockAllMusicPopup.OnBuyButtonClicked());
+		}
+		Assert.Equal(11, GameManager.GetSpecialOfferNextTime());
 		TestGame.NoExceptions();
 	}
 
@@ -94,6 +90,7 @@ public class ShopTests
 	public void ChoosingInTheShopSelectsOrBuysWithDiamonds()
 	{
 		TestGame.StartAtMenu();
+		TestGame.Paid(() => Shop.diamondsShop.BuyDiamonds1000());
 		Shop cutters = Shop.cuttersShop;
 		Przecinak saw = Item<Przecinak>(cutters, "cutter_saw");
 		Shop.OpenCuttersShopAt(saw, true);
@@ -102,45 +99,54 @@ public class ShopTests
 		Assert.Equal("200", popup.costText.text);
 		Assert.Equal("Saw", popup.itemNameText.text);
 
-		GameManager.AddDiamonds(250);
 		popup.OnBuyItemClicked();
 		Assert.False(popup.gameObject.activeSelf);
-		Assert.Equal(50, GameManager.GetDiamondsCount());
+		Assert.Equal(800, GameManager.GetDiamondsCount());
 		Assert.True(GameManager.IsItemUnlocked("cutter_saw"));
 		Assert.True(GameManager.IsItemSelected("cutter_saw"));
 		Assert.False(GameManager.IsItemSelected("cutter_classic"));
 		Assert.True(cutters.unlockButton.stateSelected.activeSelf);
 
-		GameManager.UnlockItem("music_rock");
 		Shop.OpenMusicShopAt(Item<MusicItem>(Shop.musicShop, "music_rock"), true);
-		Assert.False(popup.gameObject.activeSelf);
+		popup.OnBuyItemClicked();
 		Assert.True(GameManager.IsItemSelected("music_rock"));
-		Assert.False(GameManager.IsItemSelected("music_relax"));
+		Shop.OpenMusicShopAt(Item<MusicItem>(Shop.musicShop, "music_relax"), true);
+		Assert.False(popup.gameObject.activeSelf);
+		Assert.True(GameManager.IsItemSelected("music_relax"));
+		Assert.False(GameManager.IsItemSelected("music_rock"));
 		Assert.True(Shop.musicShop.unlockButton.stateSelected.activeSelf);
 
 		Shop.OpenMusicShopAt(Item<MusicItem>(Shop.musicShop, "music_facebook"), true);
 		popup.OnBuyItemClicked();
 		Assert.True(Shop.outOfDiamondsPopup.gameObject.activeSelf);
 		Assert.False(GameManager.IsItemUnlocked("music_facebook"));
-		Assert.Equal(50, GameManager.GetDiamondsCount());
+		Assert.Equal(500, GameManager.GetDiamondsCount());
 		TestGame.NoExceptions();
 	}
 
 	[Fact]
 	public void InALevelTheHintPackBuysHintsAndTheChosenCuttersSpawn()
 	{
+		// The hint button shows from map 04; the free hint is spent, then a restart shows it again.
 		TestGame.ReachMap("04");
-		GameManager.SetHintsCount(0);
+		Object.FindObjectOfType<Hint>().OnHintButtonClicked();
+		Assert.Equal(0, GameManager.GetHintsCount());
+		GameUI.self.OnRestartLevelButtonClick();
+		Host.Frames(2);
 		Object.FindObjectOfType<Hint>().OnHintButtonClicked();
 		Assert.True(Shop.buyItemPopup.gameObject.activeSelf);
-		GameManager.AddDiamonds(60);
+		TestGame.Paid(() => Shop.diamondsShop.BuyDiamonds0300());
+		int diamonds = GameManager.GetDiamondsCount();
 		Shop.buyItemPopup.OnBuyItemClicked();
 		Assert.Equal(3, GameManager.GetHintsCount());
-		Assert.Equal(10, GameManager.GetDiamondsCount());
+		Assert.Equal(diamonds - 50, GameManager.GetDiamondsCount());
 		Assert.False(Shop.buyItemPopup.gameObject.activeSelf);
 
-		GameManager.UnlockItem("cutter_saw");
-		Shop.OpenCuttersShopAt(Item<Przecinak>(Shop.cuttersShop, "cutter_saw"), true);
+		// Bought in the popup, then chosen: only the choice sets the selected cutter id.
+		Przecinak saw = Item<Przecinak>(Shop.cuttersShop, "cutter_saw");
+		Shop.OpenCuttersShopAt(saw, true);
+		Shop.buyItemPopup.OnBuyItemClicked();
+		Shop.OpenCuttersShopAt(saw, true);
 		GameUI.self.SpawnSelectedPrzecinak(Vector2.zero);
 		GameUI.self.SpawnRandomCutter(Vector2.one);
 		Przecinak[] spawned = GameUI.self.topMostCanvas.GetComponentsInChildren<Przecinak>();
@@ -174,17 +180,9 @@ public class ShopTests
 		Assert.False(GameManager.IsNoAdsEnabled());
 		Assert.Equal(0, GameManager.GetDiamondsCount());
 
-		StandInStore.paying = true;
-		try
-		{
-			shop.outOfDiamondsPopup.BuyDiamonds1000();
-			Host.Frames(3);
-			shop.unlockAllLevelsPopup.OnBuyButtonClicked();
-			Host.Frames(3);
-			shop.specialOfferPopup.BuySpecialOffer();
-			Host.Frames(3);
-		}
-		finally { StandInStore.paying = false; }
+		TestGame.Paid(() => shop.outOfDiamondsPopup.BuyDiamonds1000());
+		TestGame.Paid(() => shop.unlockAllLevelsPopup.OnBuyButtonClicked());
+		TestGame.Paid(() => shop.specialOfferPopup.BuySpecialOffer());
 		Assert.Equal(1000, GameManager.GetDiamondsCount());
 		Assert.True(GameManager.IsLevelUnlocked("04"));
 		Assert.True(GameManager.IsNoAdsEnabled());
@@ -204,22 +202,10 @@ public class ShopTests
 		Assert.True(popup.gameObject.activeSelf);
 		Assert.True(popup.textFailed.activeSelf);
 		Assert.False(popup.textSuccessful.activeSelf);
-		StandInStore.paying = true;
-		try
-		{
-			Purchaser.findSelf.RestorePurchases();
-			Host.Frames(3);
-		}
-		finally { StandInStore.paying = false; }
+		TestGame.Paid(() => Purchaser.findSelf.RestorePurchases());
 		Assert.True(popup.textSuccessful.activeSelf);
 		Assert.False(popup.textFailed.activeSelf);
 		TestGame.NoExceptions();
-	}
-
-	static void WinLevel()
-	{
-		CountdownTimer.OnFinished();
-		Engine.Run(10f, Host.frameTime);
 	}
 
 	[Fact]
@@ -229,16 +215,15 @@ public class ShopTests
 		GiftsManager gifts = GiftsManager.findSelf;
 		gifts.timeToUnlockChicken = 2f;
 		gifts.timeToUnlockMusic = 4f;
-		Engine.Run(3f, Host.frameTime);
-		WinLevel();
+		TestGame.Win();
 		Assert.True(GameManager.IsItemUnlocked("cutter_chicken"));
 		Assert.True(Shop.unlockedChickenPopup.activeSelf);
 		Assert.False(GameManager.IsItemUnlocked("music_rock"));
 		Shop.unlockedChickenPopup.SetActive(false);
 
 		GameUI.self.OnNextLevelButtonClick();
-		Engine.Run(3f, Host.frameTime);
-		WinLevel();
+		Host.Frames(2);
+		TestGame.Win();
 		Assert.True(GameManager.IsItemUnlocked("music_rock"));
 		Assert.True(Shop.unlockedMusicPopup.activeSelf);
 		TestGame.NoExceptions();
@@ -251,12 +236,6 @@ public class ShopTests
 		GiftsManager gifts = GiftsManager.findSelf;
 		gifts.timeToUnlockChicken = gifts.timeToUnlockMusic = 1e6f;
 		Engine.Run(600f, 1f);
-		GameManager.UnlockItem(PrefsPath.noAdsKey);
-		Shop.StartCoroutine(gifts.EvaluateGifts());
-		Assert.Equal(0, gifts.GetLastGiftPopupsCount());
-		Assert.False(Shop.specialOfferPopup.gameObject.activeSelf);
-
-		ObscuredPrefs.SetInt(PrefsPath.itemUnlocked + PrefsPath.noAdsKey, 0);
 		Shop.StartCoroutine(gifts.EvaluateGifts());
 		Assert.True(Shop.specialOfferPopup.gameObject.activeSelf);
 		Shop.specialOfferPopup.gameObject.SetActive(false);
@@ -271,6 +250,13 @@ public class ShopTests
 		Shop.joinOnFacebookPopup.OnLikeButtonClicked();
 		Assert.True(GameManager.IsItemUnlocked("music_facebook"));
 		Assert.Equal(Game.facebookProfileURL, Application.lastOpenedURL);
+
+		// Due again, but a part (no ads) is owned now.
+		TestGame.Paid(() => Shop.noAdsPopup.BuyNoAds());
+		Engine.Run(1200f, 1f);
+		Shop.StartCoroutine(gifts.EvaluateGifts());
+		Assert.Equal(0, gifts.GetLastGiftPopupsCount());
+		Assert.False(Shop.specialOfferPopup.gameObject.activeSelf);
 		TestGame.NoExceptions();
 	}
 
