@@ -212,9 +212,9 @@ public class ShopTests
 	public void AfterALevelGiftsUnlockTheChickenThenTheMusic()
 	{
 		TestGame.ReachMap("01");
-		GiftsManager gifts = GiftsManager.findSelf;
-		gifts.timeToUnlockChicken = 2f;
-		gifts.timeToUnlockMusic = 4f;
+		// The chicken comes after 420 s in the game, the music after 900 s; no ad takes their turn.
+		TestGame.Paid(() => Shop.noAdsPopup.BuyNoAds());
+		Engine.Run(420f, 0.5f);
 		TestGame.Win();
 		Assert.True(GameManager.IsItemUnlocked("cutter_chicken"));
 		Assert.True(Shop.unlockedChickenPopup.activeSelf);
@@ -222,7 +222,7 @@ public class ShopTests
 		Shop.unlockedChickenPopup.SetActive(false);
 
 		GameUI.self.OnNextLevelButtonClick();
-		Host.Frames(2);
+		Engine.Run(480f, 0.5f);
 		TestGame.Win();
 		Assert.True(GameManager.IsItemUnlocked("music_rock"));
 		Assert.True(Shop.unlockedMusicPopup.activeSelf);
