@@ -1,6 +1,6 @@
 // The host's part: what the Unity player's EventSystem and physics engine would do for the scenes,
 // for a test to drive them: the pointer (the game's Inputs turns it into a touch), the UI drag events
-// on a bar handle, and a trigger contact reported to the ground's DropDetector.
+// on a bar handle or the maps, and a trigger contact reported to the ground's DropDetector.
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -56,6 +56,17 @@ public static class Host
 		Input.mousePosition = barPoint + new Vector2(30f + dx, 0f);
 		ExecuteEvents.Execute(handle.gameObject, Pointer(), ExecuteEvents.dragHandler);
 		Release(Input.mousePosition);
+	}
+
+	/// <summary>
+	/// A vertical drag on a UI object: BeginDrag, then a Drag after the pointer moved dy pixels up.
+	/// </summary>
+	public static void DragVertically(GameObject target, float dy)
+	{
+		Input.mousePosition = new Vector3(540f, 960f, 0f);
+		ExecuteEvents.Execute(target, Pointer(), ExecuteEvents.beginDragHandler);
+		Input.mousePosition += new Vector3(0f, dy, 0f);
+		ExecuteEvents.Execute(target, Pointer(), ExecuteEvents.dragHandler);
 	}
 
 	/// <summary>

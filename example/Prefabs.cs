@@ -43,6 +43,9 @@ public static class Prefabs
 	public static List<MusicItem> musicItems;
 	public static HintItem hintPack;
 	public static MapUnlock mapItem;
+	// The level editor's palette: every piece, and every stand with its Stand as LevelEditor.Load
+	// gives stands.
+	public static List<DragableObject> editorPalette;
 
 	// Shop items: name, shopID, shop name, cost. The cheapest of each kind is given on the first run;
 	// the chicken and the second track are the play-time gifts, the last track the Facebook one.
@@ -115,6 +118,7 @@ public static class Prefabs
 		Resources.Add("Patterns/Pattern01", patternTexture);
 
 		// Pieces and their bar handles.
+		editorPalette = new List<DragableObject>();
 		foreach (string[] shape in shapes)
 		{
 			string baseName = shape[0] + "_" + shape[1] + "_" + shape[2];
@@ -125,6 +129,11 @@ public static class Prefabs
 				string name = baseName + "_" + substance;
 				GameObject piece = Resources.AddPrefab(PiecePath(name), () => Piece(name, size));
 				variants.Add(piece.GetComponent<DragableObject>());
+				editorPalette.Add(shape[0] != "Stand" ? variants[variants.Count - 1] : Engine.BuildAsset(() => {
+					GameObject stand = Piece(name, size);
+					stand.AddComponent<Stand>().spawnSubstance = false;
+					return stand.GetComponent<DragableObject>();
+				}));
 			}
 			string uiName = baseName + "_UI";
 			Resources.AddPrefab(PiecePath(uiName), () => BarHandle(uiName, size, variants));

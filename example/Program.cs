@@ -1,6 +1,7 @@
 // The host's part: the frame loop the Unity player would run. Registers the scenes, starts at the
-// Preloader, as the installed game does, and runs 30 frames a second.
-//   dotnet run --project example -- [SECONDS] [--prefs=FILE] [--fresh]
+// Preloader, as the installed game does (or with --editor at the LevelEditor scene), and runs 30
+// frames a second.
+//   dotnet run --project example -- [SECONDS] [--prefs=FILE] [--fresh] [--editor]
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -15,10 +16,12 @@ static class Program
 		float seconds = 10f;
 		string prefs = null;
 		bool fresh = false;
+		bool editor = false;
 		foreach (string arg in args)
 		{
 			if (arg.StartsWith("--prefs=")) prefs = arg.Substring("--prefs=".Length);
 			else if (arg == "--fresh") fresh = true;
+			else if (arg == "--editor") editor = true;
 			else seconds = float.Parse(arg, CultureInfo.InvariantCulture);
 		}
 		if (prefs != null || fresh) Scenes.UsePrefs(prefs ?? ObscuredPrefs.filePath, fresh);
@@ -27,7 +30,8 @@ static class Program
 			PreloaderDataHolder preloaded = Object.FindObjectOfType<PreloaderDataHolder>();
 			Debug.Log("Scene loaded: " + scene.buildIndex + " " + scene.name + (preloaded ? " (" + preloaded.items.Count + " preloaded assets kept)" : ""));
 		};
-		Scenes.Start();
+		if (editor) Scenes.StartEditor();
+		else Scenes.Start();
 		Engine.Run(seconds, 1f / 30f);
 		// The Unity player writes the prefs when the app quits.
 		ObscuredPrefs.Save();

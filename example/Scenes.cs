@@ -1,6 +1,6 @@
-// The host's part: the game's three scenes as the Unity editor would hold them, built in code with the
+// The host's part: the game's four scenes as the Unity editor would hold them, built in code with the
 // game's own classes and their Inspector values, registered in build order: 0 "Preloader",
-// 1 "MainMenu", 2 "LevelLoader".
+// 1 "MainMenu", 2 "LevelLoader", 3 "LevelEditor" (the level designer's scene).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -32,6 +32,7 @@ public static class Scenes
 		SceneManager.AddScene("Preloader", BuildPreloader);
 		SceneManager.AddScene("MainMenu", BuildMainMenu);
 		SceneManager.AddScene("LevelLoader", BuildLevelLoader);
+		SceneManager.AddScene("LevelEditor", BuildLevelEditor);
 	}
 
 	/// <summary>
@@ -50,6 +51,14 @@ public static class Scenes
 	public static void Start()
 	{
 		SceneManager.LoadSceneNow("Preloader");
+	}
+
+	/// <summary>
+	/// Starts at the level editor's scene instead, to design levels.
+	/// </summary>
+	public static void StartEditor()
+	{
+		SceneManager.LoadSceneNow("LevelEditor");
 	}
 
 	// ---------------------------------------------------------------- scene 0: Preloader
@@ -121,6 +130,14 @@ public static class Scenes
 		Scroller scroller = UI(mapsWindow.transform, "MapsContent", 1080f, 4000f).AddComponent<Scroller>();
 		scroller.easing = AnimationCurve.EaseInOut(0f, 0f, 1f, 1f);
 		scroller.maxDrag = 2600f;
+		// A vertical drag on the maps scrolls them by the pointer's movement since the last event.
+		Vector2 last = Vector2.zero;
+		EventTrigger mapsTrigger = scroller.gameObject.AddComponent<EventTrigger>();
+		mapsTrigger.triggers.Add(Entry(EventTriggerType.BeginDrag, data => last = ((PointerEventData)data).position));
+		mapsTrigger.triggers.Add(Entry(EventTriggerType.Drag, data => {
+			scroller.Scroll(((PointerEventData)data).position.y - last.y);
+			last = ((PointerEventData)data).position;
+		}));
 		MapsManager mapsManager = UI(canvas.transform, "MapsManager", 0f, 0f).AddComponent<MapsManager>();
 		mapsManager.initializeOnAwake = true;
 		foreach (GameWorld world in Worlds())
@@ -272,8 +289,39 @@ public static class Scenes
 		failed.gameObject.SetActive(false);
 		gameUI.levelFailedScreen = failed.gameObject;
 
+		// A plain panel shown once a level is loaded from the menu (not on a restart).
+		GameObject postLoading = UI(canvas.transform, "PostLoadingScreen", 0f, 0f);
+		postLoading.SetActive(false);
+		postLoading.AddComponent<PostLoadingScreen>().go = Popup(postLoading.transform, "PostLoadingPanel", "");
+		postLoading.SetActive(true);
+
 		// Drawn above everything else: the spawned cutters.
 		gameUI.topMostCanvas = MakeCanvas("TopMostCanvas").GetComponent<Canvas>();
+	}
+
+	// ---------------------------------------------------------------- scene 3: LevelEditor
+
+	/// <summary>
+	/// The level designer's scene: the ground as a level has it, the LevelEditor with its container,
+	/// and a palette entry for each piece and stand; dragging an entry places a copy. GameSystems
+	/// initializes no manager here (scene 3); the editor needs only the SubstanceManager's templates
+	/// and palette, which it finds in the scene.
+	/// </summary>
+	static void BuildLevelEditor()
+	{
+		BuildGameSystems();
+		MainCamera();
+		EventSystemObject();
+		GameObject.Instantiate(Prefabs.ground);
+		LevelEditor editor = new GameObject("LevelEditor").AddComponent<LevelEditor>();
+		editor.container = new GameObject("EditorContainer").transform;
+		Transform palette = UI(MakeCanvas("EditorCanvas").transform, "Palette", 1080f, 200f).transform;
+		foreach (DragableObject template in Prefabs.editorPalette)
+		{
+			GameObject entry = Img(palette, "Palette_" + template.name, 100f, 100f).gameObject;
+			entry.AddComponent<EventTrigger>();
+			entry.AddComponent<LevelEditorUIHandle>().objectToInstantiate = template;
+		}
 	}
 
 	/// <summary>
@@ -349,9 +397,9 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// The GameSystems root with its managers (MainMenu and LevelLoader each hold one; the first
-	/// survives, a later copy destroys itself). The substance manager comes first, since building a
-	/// level reads its palette and materials.
+	/// The GameSystems root with its managers (MainMenu, LevelLoader and LevelEditor each hold one;
+	/// the first survives, a later copy destroys itself). The substance manager comes first, since
+	/// building a level reads its palette and materials.
 	/// </summary>
 	static void BuildGameSystems()
 	{

@@ -4,29 +4,27 @@ using UnityEngine.EventSystems;
 using Xunit;
 
 /// <summary>
-/// The level editor (built in code inside the LevelLoader scene: LevelEditor with its container and
-/// palette entries, as the editor's scene would hold them) and the older GameLevel format.
+/// The level editor in the example's LevelEditor scene (its palette entries place pieces and stands)
+/// and the older GameLevel format.
 /// </summary>
 public class EditorTests
 {
 	static readonly string dir = Path.Combine(Path.GetTempPath(), "game-tests-editor");
 
-	static LevelEditor Editor()
+	/// <summary>
+	/// A new install started at the editor's scene, as the example's --editor option does.
+	/// </summary>
+	static LevelEditor StartEditor()
 	{
-		LevelEditor editor = new GameObject("LevelEditor").AddComponent<LevelEditor>();
-		editor.container = new GameObject("EditorContainer").transform;
-		return editor;
+		TestGame.Fresh();
+		Scenes.StartEditor();
+		Host.Frames(1);
+		return LevelEditor.findSelf;
 	}
 
-	/// <summary>
-	/// A palette entry: EventTrigger + LevelEditorUIHandle on a template piece.
-	/// </summary>
-	static GameObject Palette(DragableObject template)
+	static GameObject Palette(string name)
 	{
-		GameObject entry = Scenes.UI(null, "Palette_" + template.name, 100f, 100f);
-		entry.AddComponent<EventTrigger>();
-		entry.AddComponent<LevelEditorUIHandle>().objectToInstantiate = template;
-		return entry;
+		return GameObject.Find("Palette_" + name);
 	}
 
 	static DragableObject Piece(string name)
@@ -62,16 +60,9 @@ public class EditorTests
 	[Fact]
 	public void EditorPlacesPiecesSavesALevelTheGameLoadsAndLoadsItBack()
 	{
-		TestGame.ReachMap("01");
-		LevelEditor editor = Editor();
-		// A stand's palette template carries its Stand, as LevelEditor.Load gives stands.
-		DragableObject standTemplate = Object.Instantiate(Piece("Stand_01_L_wood"));
-		standTemplate.name = "Stand_01_L_wood";
-		standTemplate.gameObject.AddComponent<Stand>().spawnSubstance = false;
-		Resources.Add("Editor/Stand_01_L_wood", standTemplate);
-
+		LevelEditor editor = StartEditor();
 		// The piece is created at the pointer with its substance and the editor moves it.
-		BeginDrag(Palette(Piece("Block_01_M_fire")), new Vector2(540f, 900f));
+		BeginDrag(Palette("Block_01_M_fire"), new Vector2(540f, 900f));
 		DragableObject piece = editor.container.GetChild(0).GetComponent<DragableObject>();
 		Assert.Equal("Block_01_M_fire", piece.name);
 		Assert.NotNull(piece.GetComponent<Substance_Fire>());
@@ -81,23 +72,22 @@ public class EditorTests
 		Host.MovePointer(new Vector2(100f, 100f));
 		Assert.Equal(World(new Vector2(700f, 1000f)), piece.transform.position);
 
-		DragableObject stand = DragAndDrop(Palette(standTemplate), new Vector2(540f, 900f), new Vector2(540f, 500f));
+		DragableObject stand = DragAndDrop(Palette("Stand_01_L_wood"), new Vector2(540f, 900f), new Vector2(540f, 500f));
 		Host.Frames(10);
 		piece.GetComponent<LevelEditorDragableObject>().SetFlips(true, false);
 		stand.GetComponent<LevelEditorDragableObject>().SetFlips(false, true);
 		Assert.Equal(new Vector3(-1f, 1f, 1f), piece.transform.localScale);
 
 		Directory.CreateDirectory(Path.Combine(dir, "JSONLevels"));
-		string file = Path.Combine(dir, "JSONLevels", "05.json");
+		string file = Path.Combine(dir, "JSONLevels", "01.json");
 		editor.Save(file);
 
-		// The game loads the saved file like a shipped level.
+		// A new game with the saved file as its level 01 plays it like a shipped level.
 		try
 		{
 			Resources.folder = dir;
-			LevelManager.findSelf.gameWorlds[1].maps.Add("05");
-			LevelManager.findSelf.LoadLevel("05");
-			Host.Frames(2);
+			TestGame.StartAtMenu();
+			TestGame.PlayFromMap("01");
 		}
 		finally { Resources.folder = null; }
 		ObjectUIHandle handle = GameUI.self.objectsBar.objectsRoot.GetChild(0).GetComponent<ObjectUIHandle>();
@@ -110,7 +100,7 @@ public class EditorTests
 		Assert.Equal(-1f, placedStand.transform.localScale.y);
 
 		// Loading the file puts its pieces back into a new editor.
-		editor = Editor();
+		editor = StartEditor();
 		editor.Load(file);
 		Assert.Equal(2, editor.container.childCount);
 		DragableObject loaded = editor.GetAllDragableObjects()[0];
@@ -127,9 +117,8 @@ public class EditorTests
 	[Fact]
 	public void EditorFlipsSavesAndLoadsFollowTheirRules()
 	{
-		TestGame.ReachMap("01");
-		LevelEditor editor = Editor();
-		DragableObject piece = DragAndDrop(Palette(Piece("Block_02_S_glass")), new Vector2(540f, 900f), new Vector2(540f, 700f));
+		LevelEditor editor = StartEditor();
+		DragableObject piece = DragAndDrop(Palette("Block_02_S_glass"), new Vector2(540f, 900f), new Vector2(540f, 700f));
 		Host.Frames(10);
 		LevelEditorDragableObject flips = piece.GetComponent<LevelEditorDragableObject>();
 		// Setting the same flips again does not mirror twice; clearing one mirrors it back.
@@ -162,14 +151,16 @@ public class EditorTests
 		// A template whose name carries no known substance fails on the drag.
 		DragableObject stone = Object.Instantiate(Piece("Block_02_S_wood"));
 		stone.name = "Block_02_S_stone";
-		BeginDrag(Palette(stone), new Vector2(540f, 900f));
+		Palette("Block_02_S_wood").GetComponent<LevelEditorUIHandle>().objectToInstantiate = stone;
+		BeginDrag(Palette("Block_02_S_wood"), new Vector2(540f, 900f));
 		Assert.IsType<System.Collections.Generic.KeyNotFoundException>(Assert.Single(Engine.exceptions));
 	}
 
 	[Fact]
 	public void OlderLevelFormatFillsTheBarAndPlacesItsSceneObjects()
 	{
-		TestGame.ReachMap("02");
+		TestGame.StartAtMenu();
+		TestGame.PlayFromMap("01");
 		GameLevel level = ScriptableObject.CreateInstance<GameLevel>();
 		level.dragableObjects.Add(new DragableObjectEntry(Resources.Load<ObjectUIHandle>(Prefabs.PiecePath("Block_01_M_UI")), SubstanceType.Glass));
 		level.dragableObjects.Add(new DragableObjectEntry(null, SubstanceType.Wood));

@@ -221,4 +221,39 @@ public class MenuTests
 		finally { StandInStore.paying = false; }
 		TestGame.NoExceptions();
 	}
+
+	[Fact]
+	public void DraggingTheMapsScrollsThemWithinMaxDrag()
+	{
+		TestGame.StartAtMenu();
+		OpenMap();
+		Scroller maps = Menus.mapsWindow.GetComponentInChildren<Scroller>();
+		RectTransform content = maps.GetComponent<RectTransform>();
+		Host.DragVertically(maps.gameObject, -100f);
+		Host.Frames(10);
+		Assert.Equal(-100f * maps.dragDistanceMultiplier, content.anchoredPosition.y, 3);
+		Host.DragVertically(maps.gameObject, -5000f);
+		Host.Frames(10);
+		Assert.Equal(-maps.maxDrag, content.anchoredPosition.y, 3);
+		Host.DragVertically(maps.gameObject, 9000f);
+		Host.Frames(10);
+		Assert.Equal(0f, content.anchoredPosition.y, 3);
+		TestGame.NoExceptions();
+	}
+
+	[Fact]
+	public void ThePostLoadingPanelShowsAfterALoadFromTheMenuNotAfterARestart()
+	{
+		TestGame.StartAtMenu();
+		TestGame.PlayFromMap("01");
+		Assert.NotNull(GameObject.Find("PostLoadingPanel"));
+		GameUI.findSelf.OnRestartLevelButtonClick();
+		Host.Frames(2);
+		Assert.Null(GameObject.Find("PostLoadingPanel"));
+		GameUI.findSelf.GoToMap();
+		Host.Frames(2);
+		TestGame.PlayFromMap("01");
+		Assert.NotNull(GameObject.Find("PostLoadingPanel"));
+		TestGame.NoExceptions();
+	}
 }
