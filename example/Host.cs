@@ -59,14 +59,13 @@ public static class Host
 	}
 
 	/// <summary>
-	/// A vertical drag on a UI object: BeginDrag, then a Drag after the pointer moved dy pixels up.
+	/// A vertical drag on a UI object: a Drag event after the pointer moved dy pixels up.
 	/// </summary>
 	public static void DragVertically(GameObject target, float dy)
 	{
-		Input.mousePosition = new Vector3(540f, 960f, 0f);
-		ExecuteEvents.Execute(target, Pointer(), ExecuteEvents.beginDragHandler);
-		Input.mousePosition += new Vector3(0f, dy, 0f);
-		ExecuteEvents.Execute(target, Pointer(), ExecuteEvents.dragHandler);
+		PointerEventData data = Pointer();
+		data.delta = new Vector2(0f, dy);
+		ExecuteEvents.Execute(target, data, ExecuteEvents.dragHandler);
 	}
 
 	/// <summary>

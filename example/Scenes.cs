@@ -131,13 +131,7 @@ public static class Scenes
 		scroller.easing = AnimationCurve.EaseInOut(0f, 0f, 1f, 1f);
 		scroller.maxDrag = 2600f;
 		// A vertical drag on the maps scrolls them by the pointer's movement since the last event.
-		Vector2 last = Vector2.zero;
-		EventTrigger mapsTrigger = scroller.gameObject.AddComponent<EventTrigger>();
-		mapsTrigger.triggers.Add(Entry(EventTriggerType.BeginDrag, data => last = ((PointerEventData)data).position));
-		mapsTrigger.triggers.Add(Entry(EventTriggerType.Drag, data => {
-			scroller.Scroll(((PointerEventData)data).position.y - last.y);
-			last = ((PointerEventData)data).position;
-		}));
+		scroller.gameObject.AddComponent<EventTrigger>().triggers.Add(Entry(EventTriggerType.Drag, data => scroller.Scroll(((PointerEventData)data).delta.y)));
 		MapsManager mapsManager = UI(canvas.transform, "MapsManager", 0f, 0f).AddComponent<MapsManager>();
 		mapsManager.initializeOnAwake = true;
 		foreach (GameWorld world in Worlds())
