@@ -2,7 +2,6 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Advertisements;
-using UnityEngine.Purchasing;
 using UnityEngine.SocialPlatforms;
 using ChartboostSDK;
 using VoxelBusters.NativePlugins;
@@ -62,16 +61,7 @@ public class AdsSocialTests
 		// Buying no-ads from the prompt shows no ad, then or later.
 		Host.Frames(3);
 		ShopManager.ShowPopup_RemoveAllAds();
-		StandInStore.paying = true;
-		try
-		{
-			prompt.OnBuyButtonClicked();
-			Host.Frames(3);
-		}
-		finally
-		{
-			StandInStore.paying = false;
-		}
+		TestGame.Paid(() => prompt.OnBuyButtonClicked());
 		Assert.True(GameManager.IsNoAdsEnabled());
 		Assert.False(Ads.ShowInterstitial(null, string.Empty));
 		Assert.Equal(3, AdsShown());

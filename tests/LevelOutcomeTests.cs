@@ -93,7 +93,6 @@ public class LevelOutcomeTests
 	public void AfterTenMinutesTheCompletedScreenGivesTheChickenThenAsksForARating()
 	{
 		TestGame.ReachMap("01");
-		typeof(GameFinishedScreen_WellDone).GetField("lastOpenTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0f);
 		TestGame.Paid(() => ShopManager.findSelf.noAdsPopup.BuyNoAds());
 		Engine.Run(610f, 0.5f);
 		TestGame.Win();

@@ -18,8 +18,9 @@ public static class TestGame
 		Engine.Reset();
 		Engine.exceptions.Clear();
 		Scenes.UsePrefs(Path.Combine(Path.GetTempPath(), "game-tests-prefs.json"), true);
-		// A new process would start with the launch counter not yet raised.
+		// A new process would start with the launch counter not yet raised and no rating asked.
 		typeof(GameManager).GetField("increasedLaunchCounter", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		typeof(GameFinishedScreen_WellDone).GetField("lastOpenTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
 		GameManager.currentLevelTries = 1;
 		MainMenu.returnToMap = false;
 		LevelManager.runningFromEditor = true;
