@@ -15,14 +15,13 @@ public class MenuTests
 	}
 	static string[] All() { return new[] { Looks("01"), Looks("02"), Looks("03"), Looks("04") }; }
 	static GameUI UI { get { return GameUI.findSelf; } }
-	static void OpenMap() { Menus.OnPlayButtonClicked(); Host.Frames(30); }
 	static void BackToMap() { UI.GoToMap(); Host.Frames(30); }
 
 	[Fact]
 	public void MainMenuOpensTheMapAndTheShopAndReturnsHome()
 	{
 		TestGame.StartAtMenu();
-		OpenMap();
+		TestGame.OpenMaps();
 		Assert.True(Menus.mapsWindow.IsOpen());
 		Assert.Equal(Menus.mapPosition, Menus.slidingContent.anchoredPosition);
 		PersistentManager<MainMenu>.findSelf.OnShopButtonClicked();
@@ -38,7 +37,7 @@ public class MenuTests
 	public void MapsShowTheirStateAndOfferWhatFits()
 	{
 		TestGame.StartAtMenu();
-		OpenMap();
+		TestGame.OpenMaps();
 		Assert.Equal(new[] { "open*", "unlockable", "unlockable", "unlockable" }, All());
 		Map("02").OnClick();
 		Assert.True(Shop.unlockLevelPopup.IsOpen());
@@ -75,7 +74,7 @@ public class MenuTests
 	public void AWorldBoughtPastALockedMapOpensOnlyItsFirstMap()
 	{
 		TestGame.StartAtMenu();
-		OpenMap();
+		TestGame.OpenMaps();
 		for (int i = 0; i < 3; i++)
 			TestGame.WatchVideoForDiamonds();
 		Map("03").OnClick();
@@ -142,7 +141,7 @@ public class MenuTests
 	public void DiamondsUnlockAMapAndAWorldOnTheMap()
 	{
 		TestGame.StartAtMenu();
-		OpenMap();
+		TestGame.OpenMaps();
 		Map("02").OnClick();
 		Shop.unlockLevelPopup.OnBuyButtonClicked();
 		Assert.True(Shop.outOfDiamondsPopup.IsOpen());
@@ -244,7 +243,7 @@ public class MenuTests
 	public void DraggingTheMapsScrollsThemWithinMaxDrag()
 	{
 		TestGame.StartAtMenu();
-		OpenMap();
+		TestGame.OpenMaps();
 		Scroller maps = Menus.mapsWindow.GetComponentInChildren<Scroller>();
 		RectTransform content = maps.GetComponent<RectTransform>();
 		Host.DragVertically(maps.gameObject, -100f);

@@ -15,7 +15,7 @@ public class ShopTests
 	static void Relaunch()
 	{
 		Engine.Reset();
-		typeof(GameManager).GetField("increasedLaunchCounter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+		TestGame.ResetProcessStatics();
 		Scenes.Register();
 		Scenes.Start();
 		Engine.Run(8f, Host.frameTime);

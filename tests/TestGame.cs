@@ -16,16 +16,23 @@ public static class TestGame
 	public static void Fresh()
 	{
 		Engine.Reset();
-		Engine.exceptions.Clear();
 		Scenes.UsePrefs(Path.Combine(Path.GetTempPath(), "game-tests-prefs.json"), true);
-		// A new process would start with the launch counter not yet raised and no rating asked.
+		ResetProcessStatics();
+		Scenes.Register();
+	}
+
+	/// <summary>
+	/// The game's process statics at the values a new process starts with: the launch counter not
+	/// yet raised, no rating asked, no level running or restarting.
+	/// </summary>
+	public static void ResetProcessStatics()
+	{
 		typeof(GameManager).GetField("increasedLaunchCounter", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		typeof(GameFinishedScreen_WellDone).GetField("lastOpenTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
 		GameManager.currentLevelTries = 1;
 		MainMenu.returnToMap = false;
 		LevelManager.runningFromEditor = true;
 		LevelManager.isRestarting = false;
-		Scenes.Register();
 	}
 
 	public static void StartAtMenu()
@@ -37,12 +44,20 @@ public static class TestGame
 	}
 
 	/// <summary>
+	/// On the main menu: Play opens the maps and slides to them.
+	/// </summary>
+	public static void OpenMaps()
+	{
+		PersistentManager<MenusManager>.findSelf.OnPlayButtonClicked();
+		Host.Frames(30);
+	}
+
+	/// <summary>
 	/// On the main menu: Play, then the map's button (an open map loads its level).
 	/// </summary>
 	public static void PlayFromMap(string map)
 	{
-		PersistentManager<MenusManager>.findSelf.OnPlayButtonClicked();
-		Host.Frames(30);
+		OpenMaps();
 		GameObject.Find("Map_" + map).GetComponent<MapButton>().OnClick();
 		Host.Frames(2);
 	}
