@@ -11,7 +11,7 @@ public class AdsProviderApplovin : AdsProvider
 
     /// <summary>
     /// These flags are set only by SDK events; each Cache call resets them to false until a LOADED
-    /// event arrives.
+    /// event arrives, and showing a video resets videoLoaded.
     /// </summary>
     private bool videoLoaded = false;
     private bool intersitialLoaded = false;
@@ -148,6 +148,8 @@ public class AdsProviderApplovin : AdsProvider
             RegisterVideoEligibleCallback(OnFinishedWatching);
             RegisterVideoClosedCallback(OnClosed);
 
+            // A loaded video is shown once; the next show needs a new CacheVideo.
+            videoLoaded = false;
             AppLovin.ShowRewardedInterstitial();
             return true;
         }

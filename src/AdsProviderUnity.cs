@@ -13,8 +13,12 @@ public class AdsProviderUnity : AdsProvider
 
     void OnEnable()
     {
-        // Only the Play Store ID is passed. The false argument turns test mode off.
+        // The store's own ID is passed. The false argument turns test mode off.
+#if UNITY_IOS
+        Advertisement.Initialize(appStoreGameID, false);
+#else
         Advertisement.Initialize(playStoreGameID, false);
+#endif
     }
 
     /// <summary>
@@ -39,8 +43,8 @@ public class AdsProviderUnity : AdsProvider
 
     void AdvertisementShowCallback(ShowResult result)
     {
-        // A failed or skipped video runs only the close callback. A finished video runs only the
-        // reward callback, never the close callback.
+        // A failed or skipped video runs only the close callback. A finished video runs the reward
+        // callback, then the close callback.
         if (result == ShowResult.Failed || result == ShowResult.Skipped)
         {
             CallOnVideoClosed();
@@ -48,6 +52,7 @@ public class AdsProviderUnity : AdsProvider
         else
         {
             CallOnVideoEligible();
+            CallOnVideoClosed();
         }
     }
 

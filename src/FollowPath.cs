@@ -37,11 +37,14 @@ public class FollowPath : MonoBehaviour
 		
 		float distBetweenPoints = 0f;
 		
-		// Index 0 has no previous point, so the segment length stays zero and the lerp factor
-		// divides by zero.
+		// The segment to index 0 starts at the last child, where the path wraps.
 		if (currentIndex > 0)
 		{
 			distBetweenPoints = Vector2.Distance(pathRoot.GetChild(currentIndex - 1).position, newTarget);
+		}
+		else
+		{
+			distBetweenPoints = Vector2.Distance(pathRoot.GetChild(pathRoot.childCount - 1).position, newTarget);
 		}
 		
 		float distToTarget = Vector2.Distance(movePosition, newTarget);
@@ -52,9 +55,9 @@ public class FollowPath : MonoBehaviour
 			currentChild = pathRoot.GetChild(currentIndex);
 		}
 		
-		// The factor is the share of the segment still left, so at 0.5 the rotation is half way
-		// between the current one and the target's.
-		Quaternion newRotation = Quaternion.Lerp(thisTransform.rotation, currentChild.rotation, distToTarget / distBetweenPoints);
+		// The factor is the share of the segment already covered, so the rotation turns towards the
+		// target's gradually and reaches it at the point.
+		Quaternion newRotation = Quaternion.Lerp(thisTransform.rotation, currentChild.rotation, 1f - distToTarget / distBetweenPoints);
 		
 		thisTransform.position = movePosition;
 		thisTransform.rotation = newRotation;

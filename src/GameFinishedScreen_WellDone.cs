@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
+using System.Globalization;
 
 /// <summary>
 /// Level-complete summary: runs the ad, logo, time, stars, gifts and rating steps in order from
@@ -146,7 +147,7 @@ public class GameFinishedScreen_WellDone : GameFinishedScreen {
         while (time < duration)
         {
             time = Mathf.MoveTowards(time, duration, Time.deltaTime);
-            var splitted = Mathf.Lerp(0, targetTime, time / duration).ToString("0.00").Split('.');
+            var splitted = Mathf.Lerp(0, targetTime, time / duration).ToString("0.00", CultureInfo.InvariantCulture).Split('.');
             // Digit zeros are shown as the letter O throughout these widgets, and the decimal
             // point becomes a colon.
             timeElapsedText.text = (splitted[0] + ":" + splitted[1].Substring(0, 2) + "s").Replace('0', 'O');

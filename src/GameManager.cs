@@ -509,9 +509,9 @@ public class GameManager : PersistentManager<GameManager>
 				LevelManager.findSelf.hintContent.gameObject.SetActive(false);
 			}
 			StartCoroutine(GameOverCoordinator(gameObject));
+			TimeManager.self.StopCounting();
+			GameUI.findSelf.countdownTimer.gameObject.SetActive(false);
 		}
-		TimeManager.self.StopCounting();
-		GameUI.findSelf.countdownTimer.gameObject.SetActive(false);
 	}
 
 	private IEnumerator Countdown()

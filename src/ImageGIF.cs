@@ -19,8 +19,8 @@ public class ImageGIF : MonoBehaviour
     {
         while (true)
         {
-            targetGraphic.SetNativeSize();
             targetGraphic.sprite = frames[currentFrame];
+            targetGraphic.SetNativeSize();
             yield return new WaitForSeconds(1f / frameRate);
             // Wraps back to the first frame, e.g. with 4 frames index 3 goes to 0.
             currentFrame = (currentFrame + 1) % frames.Length;

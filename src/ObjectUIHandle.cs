@@ -44,6 +44,7 @@ public class ObjectUIHandle : MonoBehaviour {
 		Material modelMaterial = Instantiate(svgModel.material);
 		if (substance != SubstanceType.Magnetic) {
 			if (substance == SubstanceType.Glass) {
+				Destroy (modelMaterial);
 				modelMaterial = Instantiate (PersistentManager<SubstanceManager>.self.customBlocksMaterialUI);
 				modelMaterial.SetVector ("colorPaletteUV", new Vector4 (myCustomBlockColor.x, myCustomBlockColor.y, myCustomBlockColor.x, myCustomBlockColor.y));
 			} else {

@@ -22,7 +22,8 @@ public class PersistentManager<T> : Manager where T : Manager {
 
 	public override void Initialize ()
 	{
-		if (self == null) {
+		// findSelf may already have set self to this manager before its Initialize.
+		if (self == null || self == this) {
 			self = (this as T);
 			// Only root objects can be kept across scenes, so a parented manager is reloaded with
 			// its scene.

@@ -9,8 +9,11 @@ public class PlatformDependantImage : MonoBehaviour
 	
 	void OnEnable()
 	{
-		// Always shows the android sprite; iOS is never assigned here.
+#if UNITY_IOS
+		targetImage.sprite = iOS;
+#else
 		targetImage.sprite = android;
+#endif
 		targetImage.SetNativeSize();
 	}
 }

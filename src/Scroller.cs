@@ -61,10 +61,12 @@ public class Scroller : MonoBehaviour
     }
 
     /// <summary>
-    /// Jumps immediately, with no easing.
+    /// Jumps immediately, with no easing; a running ease is stopped.
     /// </summary>
     public void SetScroll(float value)
     {
+        if (scrollingRoutine != null)
+            StopCoroutine(scrollingRoutine);
         currentDrag = Mathf.Clamp(value, -maxDrag, 0f);
         ((RectTransform)transform).anchoredPosition = new Vector2(0f, currentDrag);
     }

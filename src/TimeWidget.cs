@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -15,7 +16,7 @@ public class TimeWidget : MonoBehaviour {
 	/// Splits seconds into whole and two-decimal parts, e.g. 7.05 gives "7" and "O5".
 	/// </summary>
 	public void SetValue(float seconds){
-		var splitted = seconds.ToString("0.00").Split('.');
+		var splitted = seconds.ToString("0.00", CultureInfo.InvariantCulture).Split('.');
 		this.preText.text = splitted[0].Replace('0', 'O');
 		this.postText.text = splitted[1].Substring(0, 2).Replace('0', 'O');;
 	}

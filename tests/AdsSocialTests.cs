@@ -117,6 +117,17 @@ public class AdsSocialTests
 		Host.Frames(3);
 		Assert.Equal(new[] { "rewardedVideo" }, Advertisement.shownPlacements);
 		Assert.Equal(diamonds + 100, GameManager.GetDiamondsCount());
+
+		// Each network reports a watched video's close too; AppLovin shows a loaded video only once.
+		bool closed = false;
+		Assert.True(Ads.providers[2].provider.ShowVideo(null, () => closed = true));
+		AdsProvider applovin = Ads.providers[0].provider;
+		applovin.CacheVideo();
+		Host.Frames(3);
+		Assert.True(closed);
+		Assert.True(applovin.ShowVideo(null, null));
+		Host.Frames(3);
+		Assert.False(applovin.ShowVideo(null, null));
 		TestGame.NoExceptions();
 	}
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Analytics;
@@ -31,6 +32,16 @@ public class LevelOutcomeTests
 	[Fact]
 	public void WinningTheLastMapOfAWorldPaysUnlocksTheNextWorldAndPlaysTheCompletedScreen()
 	{
+		// On a device whose decimal separator is a comma.
+		CultureInfo culture = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		CultureInfo.CurrentCulture = comma;
+		try { WinTheLastMapOfWorld1(); }
+		finally { CultureInfo.CurrentCulture = culture; }
+	}
+
+	static void WinTheLastMapOfWorld1()
+	{
 		TestGame.ReachMap("02");
 		DragableObject[] pieces = TestGame.Win();
 		Assert.All(pieces, p => Assert.Equal(RigidbodyType2D.Static, p.GetComponent<Rigidbody2D>().bodyType));
@@ -46,7 +57,8 @@ public class LevelOutcomeTests
 
 		GameFinishedScreen_WellDone screen = Screen();
 		Assert.Equal("LVL 2", screen.levelNameText.text);
-		Assert.EndsWith("s", screen.timeElapsedText.text);
+		Assert.Matches("^[1-9O]+:[1-9O]{2}s$", screen.timeElapsedText.text);
+		Assert.Matches("^[1-9O]+$", GameUI.self.timeWidget.postText.text);
 		Assert.All(screen.stars, s => {
 			Assert.True(s.activeSelf && s.transform.GetChild(1).gameObject.activeSelf);
 			Assert.Equal("+4", s.GetComponentInChildren<DiamondsCollectionEffect>().diamondsText.text);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Xunit;
 
@@ -19,5 +20,18 @@ public class StartTests
 		Assert.Equal(1, GameManager.GetHintsCount());
 		Assert.Equal(2, GameManager.GetGameLaunchedTimesCount());
 		TestGame.NoExceptions();
+	}
+
+	[Fact]
+	public void AManagerFoundBeforeItsInitializeIsStillKeptAcrossScenes()
+	{
+		TestGame.Fresh();
+		CameraEffectsManager effects = new GameObject("CameraEffectsManager").AddComponent<CameraEffectsManager>();
+		Assert.Same(effects, CameraEffectsManager.findSelf);
+		effects.Initialize();
+		SceneManager.LoadScene("Preloader");
+		Host.Frames(1);
+		Assert.Equal("Preloader", SceneManager.GetActiveScene().name);
+		Assert.True(effects != null);
 	}
 }
