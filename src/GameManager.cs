@@ -510,8 +510,8 @@ public class GameManager : PersistentManager<GameManager>
 			}
 			StartCoroutine(GameOverCoordinator(gameObject));
 			TimeManager.self.StopCounting();
-			GameUI.findSelf.countdownTimer.gameObject.SetActive(false);
 		}
+		GameUI.findSelf.countdownTimer.gameObject.SetActive(false);
 	}
 
 	private IEnumerator Countdown()
