@@ -94,40 +94,40 @@ public class GameManager : PersistentManager<GameManager>
 		// One-based index into PrizeMultiplier. A zero-based index would make the first level's
 		// multiplier 0 and pay nothing.
 		int index = LevelManager.findSelf.GetLevelIndex(LevelManager.levelToLoad) + 1;
-		float num = PrizeMultiplier(index);
-		int num2 = 0;
+		float prizeMultiplier = PrizeMultiplier(index);
+		int oldPrize = 0;
 		if (levelStarsRecord > 0)
 		{
 			// The prize already paid at the old record, scaled the same way. It is used so that
 			// replaying a level pays only the difference.
-			num2 = Mathf.FloorToInt(LevelManager.findSelf.diamondsForStars[levelStarsRecord - 1] * num);
+			oldPrize = Mathf.FloorToInt(LevelManager.findSelf.diamondsForStars[levelStarsRecord - 1] * prizeMultiplier);
 		}
 		// Zero stars pay nothing.
-		int num3 = currentStarsCount > 0 ? Mathf.FloorToInt(LevelManager.findSelf.diamondsForStars[currentStarsCount - 1] * num) : 0;
-		int num4 = 0;
+		int newPrize = currentStarsCount > 0 ? Mathf.FloorToInt(LevelManager.findSelf.diamondsForStars[currentStarsCount - 1] * prizeMultiplier) : 0;
+		int prize = 0;
 		// A better result pays only the gain over the old record. An equal or worse result pays a
 		// third of its own prize, rounded down. For example, an old prize of 10 and a new one of
 		// 25 pays 15; a repeat of 25 pays 8.
-		if (num3 > num2)
+		if (newPrize > oldPrize)
 		{
-			num4 = num3 - num2;
+			prize = newPrize - oldPrize;
 		}
 		else
 		{
-			num4 = num3 / 3;
+			prize = newPrize / 3;
 		}
-		int[] array = new int[currentStarsCount];
-		int num5 = 0;
+		int[] diamondsPerStar = new int[currentStarsCount];
+		int distributed = 0;
 		for (int i = 0; i < currentStarsCount; i++)
 		{
 			// Integer division leaves a remainder that the last star gets below. For example, 10
 			// diamonds over 3 stars gives 3, 3 and 4.
-			array[i] = num4 / currentStarsCount;
-			num5 += array[i];
+			diamondsPerStar[i] = prize / currentStarsCount;
+			distributed += diamondsPerStar[i];
 		}
-		if (num5 < num4)
+		if (distributed < prize)
 		{
-			array[array.Length - 1] += num4 - num5;
+			diamondsPerStar[diamondsPerStar.Length - 1] += prize - distributed;
 		}
 		// This saves a record only when the star count goes up, so the value in prefs never
 		// decreases here.
@@ -137,8 +137,8 @@ public class GameManager : PersistentManager<GameManager>
 			SetLevelStarsRecord(LevelManager.self.loadedLevel, currentStarsCount);
 		}
 		newStars = currentStarsCount - levelStarsRecord;
-		newDiamonds = num4;
-		return array;
+		newDiamonds = prize;
+		return diamondsPerStar;
 	}
 
 	/// <summary>
@@ -150,29 +150,27 @@ public class GameManager : PersistentManager<GameManager>
 		if (itemsDropped == 0)
 		{
 			won = true;
-			Rigidbody2D[] array = FindObjectsOfType<Rigidbody2D>();
-			for (int i = 0; i < array.Length; i++)
+			Rigidbody2D[] bodies = FindObjectsOfType<Rigidbody2D>();
+			for (int i = 0; i < bodies.Length; i++)
 			{
 				// Freezes every body so the stack cannot fall while the win screen and screenshot
 				// are being prepared.
-				array[i].bodyType = RigidbodyType2D.Static;
+				bodies[i].bodyType = RigidbodyType2D.Static;
 			}
 			bool newRecord = false;
 			int newStars = 0;
 			int newDiamonds = 0;
-			int[] array2 = ResolveStars(out newRecord, out newStars, out newDiamonds);
-			int[] array3 = array2;
-			foreach (int num in array3)
+			int[] diamondsPerStar = ResolveStars(out newRecord, out newStars, out newDiamonds);
+			foreach (int diamonds in diamondsPerStar)
 			{
-				AddDiamonds(num);
+				AddDiamonds(diamonds);
 			}
 			int levelIndex = LevelManager.findSelf.GetLevelIndex(LevelManager.levelToLoad);
 			// The finished flag is read before SetLevelFinished. This lets the LEVEL_FINISHED
 			// analytics event fire only on the first completion.
-			bool num2 = IsLevelFinished(LevelManager.levelToLoad);
+			bool finishedBefore = IsLevelFinished(LevelManager.levelToLoad);
 			SetLevelFinished(LevelManager.levelToLoad);
-			int index = levelIndex + 1;
-			LevelManager.findSelf.UnlockMapIfPossible(index);
+			LevelManager.findSelf.UnlockMapIfPossible(levelIndex + 1);
 			foreach (GameWorld gameWorld in LevelManager.self.gameWorlds)
 			{
 				// A world's achievement is granted only when its last map is finished. The break
@@ -215,16 +213,15 @@ public class GameManager : PersistentManager<GameManager>
 			}
 			SocialManager.findSelf.SubmitLeaderboardScore_Levels();
 			SocialManager.findSelf.SubmitLeaderboardScore_Stars();
-			if (!num2)
+			if (!finishedBefore)
 			{
-				string eventName = "LEVEL_FINISHED";
 				Dictionary<string, object> dictionary = new Dictionary<string, object>();
 				dictionary.Add("levelID", LevelManager.levelToLoad);
 				dictionary.Add("time", TimeManager.findSelf.timeElapsed);
 				dictionary.Add("tries", currentLevelTries);
-				Analytics.CustomEvent(eventName, dictionary);
+				Analytics.CustomEvent("LEVEL_FINISHED", dictionary);
 			}
-			StartCoroutine(WonCoordinator(array2, newRecord, newStars, newDiamonds));
+			StartCoroutine(WonCoordinator(diamondsPerStar, newRecord, newStars, newDiamonds));
 		}
 	}
 
@@ -232,25 +229,24 @@ public class GameManager : PersistentManager<GameManager>
 	{
 		yield return new WaitForSeconds(1f);
 		GameUI.findSelf.countdownTimer.gameObject.SetActive(false);
-		Collider2D[] array = FindObjectsOfType<Collider2D>();
+		Collider2D[] colliders = FindObjectsOfType<Collider2D>();
 		// The bounds are seeded at the first collider's position, whatever its tag, so that point
 		// is always inside the framed area. This throws if the scene has no colliders.
-		Bounds bounds = new Bounds(array[0].transform.position, Vector3.zero);
-		Collider2D[] array2 = array;
-		foreach (Collider2D collider2D in array2)
+		Bounds bounds = new Bounds(colliders[0].transform.position, Vector3.zero);
+		foreach (Collider2D collider2D in colliders)
 		{
 			if (collider2D.tag == "Dropable" || collider2D.tag == "Stand")
 			{
 				bounds.Encapsulate(collider2D.bounds);
 			}
 		}
-		Vector2 vector = bounds.extents;
-		float num = 1f;
+		Vector2 extents = bounds.extents;
+		float margin = 1f;
 		if (IsScreenshotEnabled())
 		{
 			// Adds a 1-unit margin to the half-diagonal so the photo does not clip the stack's
 			// edges.
-			Texture2D polaroidPhoto = CameraManager.screenshotCapturer.TakeSnapshot(bounds.center, vector.magnitude + num);
+			Texture2D polaroidPhoto = CameraManager.screenshotCapturer.TakeSnapshot(bounds.center, extents.magnitude + margin);
 			GameUI.self.levelCompletedScreen.GetComponent<GameFinishedScreen_WellDone>().SetPolaroidPhoto(polaroidPhoto);
 		}
 		GameUI.self.levelCompletedScreen.GetComponent<GameFinishedScreen_WellDone>().InitializeSummaryData(diamondsData, newRecord, newStars, newDiamonds);
@@ -339,7 +335,7 @@ public class GameManager : PersistentManager<GameManager>
 		defaultFixedDeltaTime = Time.fixedDeltaTime;
 		defaultTimeScale = Time.timeScale;
 		dropDetector = FindObjectOfType<DropDetector>();
-		if ((bool)dropDetector)
+		if (dropDetector)
 		{
 			dropDetector.OnItemDropped -= ItemDropped;
 			dropDetector.OnItemDropped += ItemDropped;
@@ -349,7 +345,7 @@ public class GameManager : PersistentManager<GameManager>
 	public void UpdateGroundDetectorReference()
 	{
 		dropDetector = FindObjectOfType<DropDetector>();
-		if ((bool)dropDetector)
+		if (dropDetector)
 		{
 			dropDetector.OnItemDropped -= ItemDropped;
 			dropDetector.OnItemDropped += ItemDropped;
@@ -372,17 +368,17 @@ public class GameManager : PersistentManager<GameManager>
 		// A HashSet means confirming the same object twice does not advance progress.
 		itemsConfirmed.Add(dragable);
 		dragable.uiHandle.gameObject.SetActive(false);
-		GameUI.self.progressBar.SetValue((float)itemsConfirmed.Count / (float)GameUI.self.objectsBar.GetObjectsCount() * 100f);
+		GameUI.self.progressBar.SetValue((float)itemsConfirmed.Count / GameUI.self.objectsBar.GetObjectsCount() * 100f);
 		// All bar items are placed, so the stability check begins. lastConfirmedObject is what
 		// Countdown waits on.
 		if (itemsConfirmed.Count == GameUI.self.objectsBar.GetObjectsCount())
 		{
 			StartCoroutine(Countdown());
-			if ((bool)GameUI.findSelf.hintWidget)
+			if (GameUI.findSelf.hintWidget)
 			{
 				GameUI.findSelf.hintWidget.SetActive(false);
 			}
-			if ((bool)LevelManager.findSelf.hintContent)
+			if (LevelManager.findSelf.hintContent)
 			{
 				LevelManager.findSelf.hintContent.gameObject.SetActive(false);
 			}
@@ -418,7 +414,6 @@ public class GameManager : PersistentManager<GameManager>
 
 	public void GoToNextlevel()
 	{
-		string loadedLevel = LevelManager.self.loadedLevel;
 		UnityEngine.SceneManagement.SceneManager.LoadScene(UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
 	}
 
@@ -446,21 +441,17 @@ public class GameManager : PersistentManager<GameManager>
 
 	private IEnumerator GameOverCoordinator(GameObject otherGO)
 	{
-		DragableObject[] array = FindObjectsOfType<DragableObject>();
-		ColorToCube component = otherGO.GetComponent<ColorToCube>();
-		component.Explode();
-		DragableObject[] array2 = array;
-		foreach (DragableObject obj in array2)
+		DragableObject[] dragables = FindObjectsOfType<DragableObject>();
+		otherGO.GetComponent<ColorToCube>().Explode();
+		foreach (DragableObject dragable in dragables)
 		{
 			// Destroys only the DragableObject components, not their GameObjects, so the pieces
 			// stay visible but can no longer be dragged.
-			UnityEngine.Object.Destroy(obj);
+			UnityEngine.Object.Destroy(dragable);
 		}
-		SVGImporter.SVGRenderer[] componentsInChildren = otherGO.transform.GetComponentsInChildren<SVGImporter.SVGRenderer>();
-		SVGImporter.SVGRenderer[] array3 = componentsInChildren;
-		foreach (SVGImporter.SVGRenderer sVGRenderer in array3)
+		foreach (SVGImporter.SVGRenderer svgRenderer in otherGO.transform.GetComponentsInChildren<SVGImporter.SVGRenderer>())
 		{
-			sVGRenderer.enabled = false;
+			svgRenderer.enabled = false;
 		}
 		itemsDropped++;
 		SoundManager.PlayRandomSoundVariation("10_damage_blocks", 1, 3, false);
@@ -468,11 +459,10 @@ public class GameManager : PersistentManager<GameManager>
 		// show the failed screen.
 		if (!won)
 		{
-			string eventName = "GAME_OVER";
 			Dictionary<string, object> dictionary = new Dictionary<string, object>();
 			dictionary.Add("levelID", LevelManager.levelToLoad);
 			dictionary.Add("time", TimeManager.findSelf.timeElapsed);
-			Analytics.CustomEvent(eventName, dictionary);
+			Analytics.CustomEvent("GAME_OVER", dictionary);
 			currentLevelTries++;
 			yield return new WaitForSeconds(1f);
 			GameUI.self.levelFailedScreen.SetActive(true);
@@ -485,30 +475,30 @@ public class GameManager : PersistentManager<GameManager>
 	private void ItemDropped(Collider2D other)
 	{
 		other.isTrigger = true;
-		GameObject gameObject = other.gameObject;
-		GameObject gameObject2 = null;
+		GameObject droppedObject = other.gameObject;
+		GameObject heldObject = null;
 		if (playerController.GetCurrentDragableObject() != null)
 		{
-			gameObject2 = playerController.GetCurrentDragableObject().gameObject;
+			heldObject = playerController.GetCurrentDragableObject().gameObject;
 		}
 		// An item still held by the player does not end the level; only released items do.
-		if (gameObject != gameObject2)
+		if (droppedObject != heldObject)
 		{
 			// This also cancels a pending Countdown or WonCoordinator, which is why the time
 			// updater is restarted right after.
 			StopAllCoroutines();
 			StartCoroutine(TimeInGameUpdater());
 			GameUI.findSelf.countdownTimer.gameObject.SetActive(false);
-			if ((bool)GameUI.findSelf.hintWidget)
+			if (GameUI.findSelf.hintWidget)
 			{
 				GameUI.findSelf.hintWidget.SetActive(false);
 			}
-			if ((bool)LevelManager.findSelf.hintContent)
+			if (LevelManager.findSelf.hintContent)
 			{
 				LevelManager.findSelf.hintContent.RestoreRenderersState();
 				LevelManager.findSelf.hintContent.gameObject.SetActive(false);
 			}
-			StartCoroutine(GameOverCoordinator(gameObject));
+			StartCoroutine(GameOverCoordinator(droppedObject));
 			TimeManager.self.StopCounting();
 		}
 		GameUI.findSelf.countdownTimer.gameObject.SetActive(false);
@@ -579,10 +569,10 @@ public class GameManager : PersistentManager<GameManager>
 		// The main menu's map regions are refreshed so newly unlocked worlds show at once.
 		if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "MainMenu")
 		{
-			MapsRegion[] array = FindObjectsOfType<MapsRegion>();
-			for (int i = 0; i < array.Length; i++)
+			MapsRegion[] regions = FindObjectsOfType<MapsRegion>();
+			for (int i = 0; i < regions.Length; i++)
 			{
-				array[i].InitializeMaps();
+				regions[i].InitializeMaps();
 			}
 		}
 	}
@@ -624,10 +614,9 @@ public class GameManager : PersistentManager<GameManager>
 		print("UnlockAllLevels");
 		UnlockItem(PrefsPath.allLevelsKey);
 		ShopManager.CloseAllPopups();
-		JSONLevel[] allLevels = LevelManager.GetAllLevels();
-		foreach (JSONLevel jSONLevel in allLevels)
+		foreach (JSONLevel level in LevelManager.GetAllLevels())
 		{
-			UnlockLevel(jSONLevel.name);
+			UnlockLevel(level.name);
 		}
 		foreach (GameWorld gameWorld in LevelManager.findSelf.gameWorlds)
 		{
@@ -635,10 +624,10 @@ public class GameManager : PersistentManager<GameManager>
 		}
 		if (IsMainMenuLoaded())
 		{
-			MapsRegion[] array = FindObjectsOfType<MapsRegion>();
-			for (int i = 0; i < array.Length; i++)
+			MapsRegion[] regions = FindObjectsOfType<MapsRegion>();
+			for (int i = 0; i < regions.Length; i++)
 			{
-				array[i].InitializeMaps();
+				regions[i].InitializeMaps();
 			}
 			PersistentManager<MenusManager>.findSelf.Initialize();
 			PersistentManager<MapsManager>.findSelf.Initialize();
@@ -708,12 +697,11 @@ public class GameManager : PersistentManager<GameManager>
 		// success.
 		if (hintsCount >= count)
 		{
-			string eventName = "HINT_USED";
 			Dictionary<string, object> dictionary = new Dictionary<string, object>();
 			dictionary.Add("levelID", LevelManager.levelToLoad);
 			dictionary.Add("time", TimeManager.findSelf.timeElapsed);
 			dictionary.Add("tries", currentLevelTries);
-			Analytics.CustomEvent(eventName, dictionary);
+			Analytics.CustomEvent("HINT_USED", dictionary);
 			SetHintsCount(hintsCount - count);
 			return true;
 		}
@@ -859,27 +847,25 @@ public class GameManager : PersistentManager<GameManager>
 
 	public static int GetTotalStarsCount()
 	{
-		List<JSONLevel> jsonlevels = LevelManager.findSelf.jsonlevels;
-		int num = 0;
-		foreach (JSONLevel item in jsonlevels)
+		int total = 0;
+		foreach (JSONLevel level in LevelManager.findSelf.jsonlevels)
 		{
-			num += GetLevelStarsRecord(item.name);
+			total += GetLevelStarsRecord(level.name);
 		}
-		return num;
+		return total;
 	}
 
 	public static int GetTotalFinishedLevelsCount()
 	{
-		List<JSONLevel> jsonlevels = LevelManager.findSelf.jsonlevels;
-		int num = 0;
-		foreach (JSONLevel item in jsonlevels)
+		int total = 0;
+		foreach (JSONLevel level in LevelManager.findSelf.jsonlevels)
 		{
-			if (IsLevelFinished(item.name))
+			if (IsLevelFinished(level.name))
 			{
-				num++;
+				total++;
 			}
 		}
-		return num;
+		return total;
 	}
 
 	public static bool IsLevelFinished(string name)
@@ -993,14 +979,13 @@ public class GameManager : PersistentManager<GameManager>
 
 	private void UpdateTimeSpent(float time)
 	{
-		float timeInGameTotal = ObscuredPrefs.GetFloat(PrefsPath.timeInGameTotal, 0f);
-		float num = timeInGameTotal + time;
+		float timeInGameTotal = ObscuredPrefs.GetFloat(PrefsPath.timeInGameTotal, 0f) + time;
 		// Listeners get the new total before it is saved.
 		if (OnTimeSpentInGameUpdate != null)
 		{
-			OnTimeSpentInGameUpdate(num);
+			OnTimeSpentInGameUpdate(timeInGameTotal);
 		}
-		ObscuredPrefs.SetFloat(PrefsPath.timeInGameTotal, num);
+		ObscuredPrefs.SetFloat(PrefsPath.timeInGameTotal, timeInGameTotal);
 	}
 
 	/// <summary>
