@@ -242,13 +242,13 @@ public class LevelManager : PersistentManager<LevelManager> {
 		anim.startScale = scale / 4.0f;
 		anim.endScale = scale;
 
-		(instantiated as DragableObject).svgRenderer.sortingLayerName = "TopMost";
-		(instantiated as DragableObject).svgRenderer.sortingOrder = 30001;
+		instantiated.svgRenderer.sortingLayerName = "TopMost";
+		instantiated.svgRenderer.sortingOrder = 30001;
 		// Material is instantiated so each hint piece keeps its own palette UV without changing
 		// the shared material.
 		Material customBlocks = Instantiate (PersistentManager<SubstanceManager>.self.customBlocksMaterialSprite);
 		customBlocks.SetVector ("colorPaletteUV", colorUVs);
-		(instantiated as DragableObject).svgRenderer.transparentMaterial = customBlocks;
+		instantiated.svgRenderer.transparentMaterial = customBlocks;
 
 		// DragableObject is removed last because the steps above still read its svgRenderer.
 		Destroy (instantiated.GetComponent<DragableObject> ());
@@ -274,31 +274,31 @@ public class LevelManager : PersistentManager<LevelManager> {
 		HashSet<SubstanceType> substances = new HashSet<SubstanceType> ();
 
 		foreach (LevelObjectEntry jsonDragable in level.dragableObjectEntries) { //dodawanie itemow do paska
-			ObjectUIHandle object_ = FindUIHandle (jsonDragable.name); 
-			object_.substance = SubstanceManager.suffixToSubstance [ObjectsNameParser.GetObjectSubstance(jsonDragable.name)]; //ustawianie prawidlowej substancji
-			object_.dragInstantiate.InitializeColors();
-			object_.dragInstantiate.createdObjectScale = 1.0f; //resetowanie skali
-			object_.createObjectScale = 1.0f;
-			object_.dragInstantiate.flipX = jsonDragable.flipX;
-			object_.dragInstantiate.flipY = jsonDragable.flipY;
+			ObjectUIHandle uiHandle = FindUIHandle (jsonDragable.name); 
+			uiHandle.substance = SubstanceManager.suffixToSubstance [ObjectsNameParser.GetObjectSubstance(jsonDragable.name)]; //ustawianie prawidlowej substancji
+			uiHandle.dragInstantiate.InitializeColors();
+			uiHandle.dragInstantiate.createdObjectScale = 1.0f; //resetowanie skali
+			uiHandle.createObjectScale = 1.0f;
+			uiHandle.dragInstantiate.flipX = jsonDragable.flipX;
+			uiHandle.dragInstantiate.flipY = jsonDragable.flipY;
 			// Hint pieces use only the flip signs as scale, so they always appear at unit size.
 			Vector3 localScale = new Vector3(jsonDragable.flipX ? -1 : 1, jsonDragable.flipY ? -1 : 1, 1);
 			if (jsonDragable.flipX) {
-				Vector3 uiHandleScale = object_.transform.localScale;
+				Vector3 uiHandleScale = uiHandle.transform.localScale;
 				uiHandleScale.x *= -1;
-				object_.transform.localScale = uiHandleScale;
+				uiHandle.transform.localScale = uiHandleScale;
 			}
 			if (jsonDragable.flipY){
-				Vector3 uiHandleScale = object_.transform.localScale;
+				Vector3 uiHandleScale = uiHandle.transform.localScale;
 				uiHandleScale.y *= -1;
-				object_.transform.localScale = uiHandleScale;
+				uiHandle.transform.localScale = uiHandleScale;
 			}
 			DragableObject objToInstantiateOnDrag = FindDragableObject(jsonDragable.name, false);
-			object_.dragInstantiate.objectToSpawn = objToInstantiateOnDrag; //ustawianie odpowiednio prefabu do stworzenia na dragu
-			object_.Initialize();
-			AddDragableToHint (objToInstantiateOnDrag, jsonDragable.position, localScale, jsonDragable.rotation, object_.myCustomBlockColor);
-			GameUI.findSelf.objectsBar.Add (object_.gameObject);
-			substances.Add (object_.substance);
+			uiHandle.dragInstantiate.objectToSpawn = objToInstantiateOnDrag; //ustawianie odpowiednio prefabu do stworzenia na dragu
+			uiHandle.Initialize();
+			AddDragableToHint (objToInstantiateOnDrag, jsonDragable.position, localScale, jsonDragable.rotation, uiHandle.myCustomBlockColor);
+			GameUI.findSelf.objectsBar.Add (uiHandle.gameObject);
+			substances.Add (uiHandle.substance);
 		}
 		// Hint is built fully, then hidden until requested.
 		hintContent.gameObject.SetActive (false);
