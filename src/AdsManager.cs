@@ -120,8 +120,7 @@ public class AdsManager : PersistentManager<AdsManager>
     private float timeUntilVideoAvialable = 0;
 
     /// <summary>
-    /// Never started in the code shown, so timeUntilVideoAvialable stays 0 unless
-    /// DelayedVideoUnlocker is started.
+    /// Nothing assigns it or starts DelayedVideoUnlocker, so timeUntilVideoAvialable stays 0.
     /// </summary>
     private Coroutine videoUnlocker;
 

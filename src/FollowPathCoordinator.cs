@@ -23,7 +23,7 @@ public class FollowPathCoordinator : MonoBehaviour
 	{
 		// Runs 200 steps of 1/15 s (about 13.3 s) at once so followers start spread along their
 		// paths, not bunched at their start points.
-		for (int i = 0; i < 200; i++) UpdateAllFollowersPositions(0.06666667f);
+		for (int i = 0; i < 200; i++) UpdateAllFollowersPositions(1f / 15f);
 		
 		while (true)
 		{

@@ -66,13 +66,12 @@ public class GameFinishedScreen_WellDone : GameFinishedScreen {
     {
         float time = TimeManager.self.timeElapsed;
 
-        float targetTime = time;
-        targetTime = GameManager.GetLevelTimeRecord(LevelManager.self.loadedLevel);
+        float timeRecord = GameManager.GetLevelTimeRecord(LevelManager.self.loadedLevel);
 
         newRecordTime.SetActive(false);
         // A stored 0 means no record yet. Equal times also count as a record, so matching the
         // best time shows the badge and rewrites the same value.
-        if (targetTime <= 0f || time <= targetTime)
+        if (timeRecord <= 0f || time <= timeRecord)
         {
             newRecordTime.SetActive(true);
 			GameManager.SetLevelTimeRecord (LevelManager.self.loadedLevel, time);
