@@ -6,8 +6,7 @@ using SVGImporter;
 using Xunit;
 
 /// <summary>
-/// Issue 3, points 6 to 11: winning, the mended win slips, failing and restarting, substances,
-/// hints, pause.
+/// Winning, failing and restarting, substances, hints, pause.
 /// </summary>
 public class LevelOutcomeTests
 {

@@ -57,7 +57,7 @@ public class MenuTests
 		Assert.Equal("2/3", Shop.notEnoughStarsPopup.progressText.text);
 		Assert.False(Shop.notEnoughStarsPopup.autoLoad);
 		ShopManager.CloseAllPopups();
-		// Issue 12: replayed for three stars, the stars reach World2's requiredStars.
+		// Replayed for three stars, the stars reach World2's requiredStars.
 		Map("01").OnClick();
 		Host.Frames(2);
 		TestGame.Win();
